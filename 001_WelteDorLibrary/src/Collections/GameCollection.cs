@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using WelteDor.Library.Objects;
+
+namespace WelteDor.Library.Collections
+{
+    public class GameCollection : List<Game>
+    {
+    }
+}
