@@ -15,9 +15,9 @@ namespace AlbeZo.WelteDor.Library.Collections
 
 			for (int LogIndex = 0; LogIndex < this.Count; LogIndex++)
 			{
-				if (this[LogIndex].TimeType == Enumerations.TimeType.Minute && this[LogIndex].Time.HasValue)
+				if (this[LogIndex].TimeType == Enumerations.TimeType.Minutes && this[LogIndex].Time.HasValue)
 					Minutes += this[LogIndex].Time.Value;
-				else if (this[LogIndex].TimeType == Enumerations.TimeType.Hour && this[LogIndex].Time.HasValue)
+				else if (this[LogIndex].TimeType == Enumerations.TimeType.Hours && this[LogIndex].Time.HasValue)
 					Minutes += this[LogIndex].Time.Value * 60;
 			}
 

@@ -211,9 +211,9 @@ namespace AlbeZo.WelteDor.Library.Objects
 
 
 		/// <summary>
-		/// Returns a hash to validate changes in the RatingsPolicy object
+		/// Builds the text that ComputeHash and IsHashValid hash
 		/// </summary>
-		public string ComputeHash()
+		private string GetHashText()
 		{
 			// The hash input is the user name followed by each set flag in the fixed order EC, E,
 			// 10P, T, M, AO, RP, Unknown. Id and Timestamp are not part of it. Reordering or
@@ -242,7 +242,15 @@ namespace AlbeZo.WelteDor.Library.Objects
                 sb.Append(m_allowUnknown.Value.ToString());
 
 			// Must use the same algorithm name as IsHashValid.
-			return AlbeZo.WelteDor.Common.Hash.ComputeHash(sb.ToString(), "SHA256", null);
+			return sb.ToString();
+		}
+
+		/// <summary>
+		/// Returns a hash to validate changes in the RatingsPolicy object
+		/// </summary>
+		public string ComputeHash()
+		{
+			return AlbeZo.WelteDor.Common.Hash.ComputeHash(GetHashText(), "SHA256", null);
 		}
 
 
@@ -256,7 +264,7 @@ namespace AlbeZo.WelteDor.Library.Objects
 				return false;
 
 			// Any change to the user name or a flag after Hash was set makes this return false.
-			return AlbeZo.WelteDor.Common.Hash.VerifyHash(ComputeHash(), "SHA256", m_hash);
+			return AlbeZo.WelteDor.Common.Hash.VerifyHash(GetHashText(), "SHA256", m_hash);
 		}
     }
 }

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Text;
 
 using AlbeZo.WelteDor.Library.Enumerations;
-using AlbeZo.WelteDor.Library.Configuration;
 using AlbeZo.WelteDor.Library.Properties;
 
 using AlbeZo.WelteDor.Common;
@@ -432,9 +431,9 @@ namespace AlbeZo.WelteDor.Library.Objects
 
         
         /// <summary>
-        /// Returns a hash to validate changes in the UsagePolicy object
+        /// Builds the text that ComputeHash and IsHashValid hash
         /// </summary>
-        public string ComputeHash()
+        private string GetHashText()
         {
             // The hash input is the user name followed by each day count that has a value, Monday
             // to Sunday, with nothing between them. Id, the dates, Timestamp and the day TimeTypes
@@ -462,7 +461,15 @@ namespace AlbeZo.WelteDor.Library.Objects
                 sb.Append(m_sunday.Value.ToString(CultureInfo.InvariantCulture));
                          
             // The algorithm name here must match the one IsHashValid passes to VerifyHash.
-            return AlbeZo.WelteDor.Common.Hash.ComputeHash(sb.ToString(), "SHA256", null);
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Returns a hash to validate changes in the UsagePolicy object
+        /// </summary>
+        public string ComputeHash()
+        {
+            return AlbeZo.WelteDor.Common.Hash.ComputeHash(GetHashText(), "SHA256", null);
         }
 
 
@@ -477,7 +484,7 @@ namespace AlbeZo.WelteDor.Library.Objects
 
             // Recomputes from the current fields, so any change to the user name or a day count
             // after Hash was set makes this return false.
-            return AlbeZo.WelteDor.Common.Hash.VerifyHash(ComputeHash(), "SHA256", m_hash);
+            return AlbeZo.WelteDor.Common.Hash.VerifyHash(GetHashText(), "SHA256", m_hash);
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics;
-using WelteDor.Library.Collections;
+using AlbeZo.WelteDor.Library.Collections;
 
-namespace WelteDor.Library.Objects
+namespace AlbeZo.WelteDor.Library.Objects
 {
 	// Holds all of the data necessary to rate a process after it's been closed.
 	public class GameProcess
@@ -138,7 +138,7 @@ namespace WelteDor.Library.Objects
 			}
 		}
 
-		public string Username
+		public string UserName
 		{
 			get
 			{

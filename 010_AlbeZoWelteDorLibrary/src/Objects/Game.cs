@@ -1,10 +1,10 @@
 using System;
-using WelteDor.Library.Collections;
-using WelteDor.Library.Enumerations;
+using AlbeZo.WelteDor.Library.Collections;
+using AlbeZo.WelteDor.Library.Enumerations;
 using System.Text;
-using WelteDor.Common;
+using AlbeZo.WelteDor.Common;
 
-namespace WelteDor.Library.Objects
+namespace AlbeZo.WelteDor.Library.Objects
 {
 	/// <summary>
 	/// Stored game record. Hash lets changes to the hashed fields be detected later.
@@ -34,7 +34,7 @@ namespace WelteDor.Library.Objects
 		public Game() { }
 
 		// Constructor using all essential elements.  Quick and easy.
-		public Game(GameProcess p, GameRatingDetail d, RatingTypes gameRating, string dName, string fName)
+		public Game(GameProcess p, GameRatingDetail d, RatingType gameRating, string dName, string fName)
 		{
 			// Automatic fields.
 			m_name = p.Name;
@@ -75,7 +75,7 @@ namespace WelteDor.Library.Objects
 		}
 		
 		// Constructor using all essential elements.  Quick and easy.
-		public Game(string name, string internalName, string productName, string company, string fullPath, GameRatingDetail d, RatingTypes gameRating, string dName, string fName)
+		public Game(string name, string internalName, string productName, string company, string fullPath, GameRatingDetail d, RatingType gameRating, string dName, string fName)
 		{
 			// Automatic fields.
 			m_name = name;
@@ -243,7 +243,7 @@ namespace WelteDor.Library.Objects
 			sb.Append(m_dateAdded.Value.ToString().Trim());
 			sb.Append(m_notAGame.ToString().Trim());
 
-			return WelteDor.Common.Hash.ComputeHash(sb.ToString(), "SHA256", null);
+			return AlbeZo.WelteDor.Common.Hash.ComputeHash(sb.ToString(), "SHA256", null);
 		}
 
 		public bool IsHashValid()
@@ -266,7 +266,7 @@ namespace WelteDor.Library.Objects
 			sb.Append(m_dateAdded.Value.ToString().Trim());
 			sb.Append(m_notAGame.ToString().Trim());
 
-			return WelteDor.Common.Hash.VerifyHash(sb.ToString(), "SHA256", m_hash);
+			return AlbeZo.WelteDor.Common.Hash.VerifyHash(sb.ToString(), "SHA256", m_hash);
 		}
 	}
 }

@@ -1,4 +1,4 @@
-namespace WelteDor.Library.Objects
+namespace AlbeZo.WelteDor.Library.Objects
 {
 	/// <summary>
 	/// Details of one module loaded by a game process. BaseAddress is held as text, and all fields

@@ -1,7 +1,7 @@
 using System;
-using WelteDor.Library.Enumerations;
+using AlbeZo.WelteDor.Library.Enumerations;
 
-namespace WelteDor.Library.Objects
+namespace AlbeZo.WelteDor.Library.Objects
 {
 	/// <summary>
 	/// Stored rating record that pairs the rating lookup details with the file details used to
@@ -14,7 +14,7 @@ namespace WelteDor.Library.Objects
 		protected string m_publisher;
 		protected string m_content;
 		protected string m_rating;
-		protected RatingTypes m_ratingType;
+		protected RatingType m_ratingType;
 		protected string m_platforms;
 		protected string m_fileName;
 		protected string m_internalName;
@@ -26,7 +26,7 @@ namespace WelteDor.Library.Objects
 		protected DateTime? m_dateVerified;
 		protected string m_verifiedBy;
 
-        public long? RatingID
+        public long? RatingId
 		{	
 			get	{ return m_ratingID; } 
 			set { m_ratingID = value; } 
@@ -53,13 +53,13 @@ namespace WelteDor.Library.Objects
 		/// <summary>
 		/// RatingType is kept separately and is not derived from this code anywhere in this class.
 		/// </summary>
-		public string ESRBRating
+		public string EsrbRating
 		{			
 			get	{ return m_rating; } 
 			set { m_rating = value; } 
 		}
 
-		public RatingTypes RatingType
+		public RatingType RatingType
 		{
 			get { return m_ratingType; }
 			set { m_ratingType = value; }

@@ -1,7 +1,7 @@
 using System;
-using WelteDor.Library.Enumerations;
+using AlbeZo.WelteDor.Library.Enumerations;
 
-namespace WelteDor.Library.Objects
+namespace AlbeZo.WelteDor.Library.Objects
 {
 	/* Simply a holding class for any potentially retrieved details about a game's rating
 	 * to be stored.
@@ -111,24 +111,24 @@ namespace WelteDor.Library.Objects
 
 		/// <summary>
 		/// Same codes as GetRatingAsInt, so keep both lists in step. Here an unrecognised code
-		/// gives RatingTypes.Unknown instead of null.
+		/// gives RatingType.Unknown instead of null.
 		/// </summary>
-		public RatingTypes GetRating()
+		public RatingType GetRatingType()
 		{
 			if (rating.Trim().ToLower() == "ec")
-				return RatingTypes.EarlyChildhood;
+				return RatingType.EarlyChildhood;
 			else if (rating.Trim().ToLower() == "e")
-				return RatingTypes.Everyone;
+				return RatingType.Everyone;
 			else if (rating.Trim().ToLower() == "e10+")
-				return RatingTypes.Everyone10Plus;
+				return RatingType.Everyone10Plus;
 			else if (rating.Trim().ToLower() == "t")
-				return RatingTypes.Teen;
+				return RatingType.Teen;
 			else if (rating.Trim().ToLower() == "m")
-				return RatingTypes.Mature;
+				return RatingType.Mature;
 			else if (rating.Trim().ToLower() == "ao")
-				return RatingTypes.AdultsOnly;
+				return RatingType.AdultsOnly;
 			else
-				return RatingTypes.Unknown;
+				return RatingType.Unknown;
 		}
 	}
 }
