@@ -105,7 +105,7 @@ namespace AlbeZo.WelteDor.Data
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("Platforms")))
                 {
-                    rating.EsrbRating = reader.GetString(reader.GetOrdinal("Platforms"));
+                    rating.Platforms = reader.GetString(reader.GetOrdinal("Platforms"));
                 }
                 if (!reader.IsDBNull(reader.GetOrdinal("FileName")))
                 {

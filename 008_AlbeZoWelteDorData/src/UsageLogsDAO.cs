@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 
 using AlbeZo.WelteDor.Library.Collections;
 using AlbeZo.WelteDor.Library.Enumerations;
@@ -159,7 +158,7 @@ namespace AlbeZo.WelteDor.Data
 			DbCommand dbCommand = database.GetSqlStringCommand(@"SELECT [Id], [Type], [ParentId], [UserName], 
 																		[Time], [TimeType], [Message], [Timestamp], [Hash]
 																	 FROM [UsageLogs]
-																	 WHERE (Type = 2) AND (UserName = @UserName) AND ([ParentId] = @GameId) AND 
+																	 WHERE (Type = 200) AND (UserName = @UserName) AND ([ParentId] = @GameId) AND 
 																		(CONVERT(CHAR(8),[Timestamp],112) = CONVERT(CHAR(8),@Day,112))");
 			database.AddInParameter(dbCommand, "@GameId", DbType.Int32, gameId);
 			database.AddInParameter(dbCommand, "@UserName", DbType.String, userName);

@@ -1,13 +1,13 @@
 using System;
 using System.Reflection;
-using WelteDor.Library.Collections;
-using WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Library.Collections;
+using AlbeZo.WelteDor.Library.Objects;
 using log4net;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using System.Collections;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Ban policies per game and user. Unlike the other methods, the lookup methods without

@@ -1,4 +1,4 @@
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     using System;
     using System.Reflection;
@@ -7,7 +7,7 @@ namespace WelteDor.Data
     using log4net;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
-    using RatingsPolicy = WelteDor.Library.Objects.RatingsPolicy;
+    using RatingsPolicy = AlbeZo.WelteDor.Library.Objects.RatingsPolicy;
     using System.Collections;
 
     /// <summary>
@@ -53,7 +53,7 @@ namespace WelteDor.Data
                 System.Data.Common.DbCommand dbCommand = database.GetStoredProcCommand(sSQL);
 
                 // Add parameters to our command object.
-                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.Username);
+                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.UserName);
 
                 // Every Allow flag must be set before saving; a null one throws on Value, and the
                 // catch swallows it, so the row is not written.
@@ -108,7 +108,7 @@ namespace WelteDor.Data
                 System.Data.Common.DbCommand dbCommand = database.GetStoredProcCommand(sSQL);
 
                 // Add the rest of the parameters.
-                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.Username);
+                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.UserName);
                 database.AddInParameter(dbCommand, "@AllowEC", System.Data.DbType.Boolean, p.AllowEC.Value);
                 database.AddInParameter(dbCommand, "@AllowE", System.Data.DbType.Boolean, p.AllowE.Value);
                 database.AddInParameter(dbCommand, "@Allow10P", System.Data.DbType.Boolean, p.Allow10P.Value);
@@ -278,7 +278,7 @@ namespace WelteDor.Data
                     p.Id = reader.GetInt32(reader.GetOrdinal("Id"));
                 // Username
                 if (!reader.IsDBNull(reader.GetOrdinal("Username")))
-                    p.Username = reader.GetString(reader.GetOrdinal("Username"));
+                    p.UserName = reader.GetString(reader.GetOrdinal("Username"));
                 // AllowEC
                 if (!reader.IsDBNull(reader.GetOrdinal("AllowEC")))
                     p.AllowEC = reader.GetBoolean(reader.GetOrdinal("AllowEC"));
@@ -306,7 +306,7 @@ namespace WelteDor.Data
 
                 // The column name here is Timestamp, while the save procedures take @TimeStamp.
                 if (!reader.IsDBNull(reader.GetOrdinal("Timestamp")))
-                    p.TimeStamp = reader.GetDateTime(reader.GetOrdinal("Timestamp"));
+                    p.Timestamp = reader.GetDateTime(reader.GetOrdinal("Timestamp"));
             }
             return p;
         }

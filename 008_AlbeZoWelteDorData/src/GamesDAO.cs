@@ -5,10 +5,9 @@ using log4net;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
-using WelteDor.Library.Objects;
-using WelteDor.Library.Exceptions;
+using AlbeZo.WelteDor.Library.Objects;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Data access for game records. Every call opens its own database through the default

@@ -1,6 +1,6 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Holds no state or queries; it only has a default constructor.

@@ -3,11 +3,10 @@ using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Collections;
-using WelteDor.Library.Exceptions;
-using WelteDor.Library.Objects;
-using WelteDor.Common;
+using AlbeZo.WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Common;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Reads and writes service URLs that are stored encrypted. Values are decrypted when read and

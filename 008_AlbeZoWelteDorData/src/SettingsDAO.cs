@@ -5,21 +5,21 @@ using System.Reflection;
 using log4net;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using WelteDor.Library.Objects;
-using WelteDor.Common;
+using AlbeZo.WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Common;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Reads and writes the single system settings row through stored procedures, encrypting most
     /// text fields on the way in and decrypting them on the way out.
     /// </summary>
-    public class SystemDAO
+    public class SettingsDAO
     {
         #region Logger
         /// <summary>
         /// The logger is named after the declaring type, so entries from this class carry the
-        /// SystemDAO name.
+        /// SettingsDAO name.
         /// </summary>
         private readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         #endregion
@@ -28,7 +28,7 @@ namespace WelteDor.Data
         /// <summary>
         /// Saves the specified WelteDor System details.
         /// </summary>
-        public Library.Objects.System Save(Library.Objects.System s)
+        public Setting Save(Setting s)
         {
             // Return null if the specified system does not exist.
             if (s == null)
@@ -47,11 +47,11 @@ namespace WelteDor.Data
         /// <summary>
         /// Retrieves the overall System configuration.
         /// </summary>
-        public Library.Objects.System Get()
+        public Setting Get()
         {
             // Stays null when the reader has no row, so callers must handle a null result as "no
             // settings stored yet".
-            Library.Objects.System system = null;
+            Setting system = null;
 
             try
             {
@@ -92,7 +92,7 @@ namespace WelteDor.Data
         /// <summary>
         /// Insert the specified WelteDor system details.
         /// </summary>
-        private Library.Objects.System Insert(Library.Objects.System s)
+        private Setting Insert(Setting s)
         {
             // Failures are logged and swallowed, so the caller gets back the same object with Id
             // still unset rather than an exception.
@@ -127,6 +127,7 @@ namespace WelteDor.Data
                 database.AddInParameter(dbCommand, "@BannedSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.BannedSleepTimer.ToString()));
                 database.AddInParameter(dbCommand, "@TimeSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.TimeSleepTimer.ToString()));
                 database.AddInParameter(dbCommand, "@UsageSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.UsageSleepTimer.ToString()));
+                database.AddInParameter(dbCommand, "@TrimNonExactRatingResults", System.Data.DbType.Boolean, s.TrimNonExactRatingResults);
                 // The hash is computed from the object as it stands, not from the encrypted values
                 // being written.
                 database.AddInParameter(dbCommand, "@Hash", System.Data.DbType.String, s.ComputeHash());
@@ -154,7 +155,7 @@ namespace WelteDor.Data
         /// <summary>
         /// Update the specified WelteDor system details.
         /// </summary>
-        private Library.Objects.System Update(Library.Objects.System s)
+        private Setting Update(Setting s)
         {
             // As with Insert, errors are logged and swallowed, and the unchanged object is
             // returned.
@@ -196,6 +197,7 @@ namespace WelteDor.Data
                 database.AddInParameter(dbCommand, "@BannedSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.BannedSleepTimer.ToString()));
                 database.AddInParameter(dbCommand, "@TimeSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.TimeSleepTimer.ToString()));
                 database.AddInParameter(dbCommand, "@UsageSleepTimer", System.Data.DbType.String, Common.Encryption.Encrypt(s.UsageSleepTimer.ToString()));
+                database.AddInParameter(dbCommand, "@TrimNonExactRatingResults", System.Data.DbType.Boolean, s.TrimNonExactRatingResults);
                 database.AddInParameter(dbCommand, "@Hash", System.Data.DbType.String, s.ComputeHash());
                 // Id goes last, but parameters are matched by name, so the order is not
                 // significant.
@@ -222,19 +224,19 @@ namespace WelteDor.Data
         /// <summary>
         /// Fill the system object.
         /// </summary>
-        private Library.Objects.System FillSystemObject(System.Data.IDataReader reader)
+        private Setting FillSystemObject(System.Data.IDataReader reader)
         {
             // A null reader yields null instead of an exception.
             if (reader == null)
                 return null;
 
-            WelteDor.Library.Objects.System system = null;
+            Setting system = null;
 
             // Only the first row is read; any further rows are ignored.
             if (reader.Read())
             {
                 // Create the system object instance.
-                system = new WelteDor.Library.Objects.System();
+                system = new Setting();
 
                 // Set the properties.
                 // Id
@@ -300,6 +302,10 @@ namespace WelteDor.Data
                 // UsageSleepTimer
                 if (!reader.IsDBNull(reader.GetOrdinal("UsageSleepTimer")))
                     system.UsageSleepTimer =  int.Parse( WelteDor.Common.Encryption.Decrypt(reader.GetString(reader.GetOrdinal("UsageSleepTimer"))) );
+
+                // TrimNonExactRatingResults
+                if (!reader.IsDBNull(reader.GetOrdinal("TrimNonExactRatingResults")))
+                    system.TrimNonExactRatingResults = reader.GetBoolean(reader.GetOrdinal("TrimNonExactRatingResults"));
                               
                 // Hash
                 if (!reader.IsDBNull(reader.GetOrdinal("Hash")))

@@ -3,10 +3,10 @@ using System.Collections;
 using System.Data;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using WelteDor.Library.Enumerations;
-using WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Library.Enumerations;
+using AlbeZo.WelteDor.Library.Objects;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     public class UsageDAO
     {
@@ -201,7 +201,7 @@ namespace WelteDor.Data
                 Database database = DatabaseFactory.CreateDatabase();
                 DbCommand dbCommand = database.GetStoredProcCommand("UsagePolicy_InsertUsagePolicy");
 
-                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.Username);
+                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.UserName);
                 database.AddInParameter(dbCommand, "@Monday", System.Data.DbType.Int32, p.Monday);
                 database.AddInParameter(dbCommand, "@MondayType", System.Data.DbType.Int32, p.MondayType);
                 database.AddInParameter(dbCommand, "@Tuesday", System.Data.DbType.Int32, p.Tuesday);
@@ -254,7 +254,7 @@ namespace WelteDor.Data
                 Database database = DatabaseFactory.CreateDatabase();
                 DbCommand dbCommand = database.GetStoredProcCommand("UsagePolicy_UpdateUsagePolicy");
 
-                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.Username);
+                database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.UserName);
                 database.AddInParameter(dbCommand, "@Monday", System.Data.DbType.Int32, p.Monday);
                 database.AddInParameter(dbCommand, "@MondayType", System.Data.DbType.Int32, p.MondayType);
                 database.AddInParameter(dbCommand, "@Tuesday", System.Data.DbType.Int32, p.Tuesday);
@@ -305,41 +305,41 @@ namespace WelteDor.Data
                 if (!reader.IsDBNull(reader.GetOrdinal("Id")))
                     p.Id = reader.GetInt32(reader.GetOrdinal("Id"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Username")))
-                    p.Username = reader.GetString(reader.GetOrdinal("Username"));
+                    p.UserName = reader.GetString(reader.GetOrdinal("Username"));
                 if (!reader.IsDBNull(reader.GetOrdinal("StartDate")))
                     p.StartDate = reader.GetDateTime(reader.GetOrdinal("StartDate"));
                 if (!reader.IsDBNull(reader.GetOrdinal("EndDate")))
                     p.EndDate = reader.GetDateTime(reader.GetOrdinal("EndDate"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Monday")))
                     p.Monday = reader.GetInt32(reader.GetOrdinal("Monday"));
-                // The integer is cast to TimeTypes without a range check, so an undefined stored
+                // The integer is cast to TimeType without a range check, so an undefined stored
                 // value passes through as an unnamed enum value.
                 if (!reader.IsDBNull(reader.GetOrdinal("MondayType")))
-                    p.MondayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("MondayType"));
+                    p.MondayType = (TimeType)reader.GetInt32(reader.GetOrdinal("MondayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Tuesday")))
                     p.Tuesday = reader.GetInt32(reader.GetOrdinal("Tuesday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("TuesdayType")))
-                    p.TuesdayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("TuesdayType"));
+                    p.TuesdayType = (TimeType)reader.GetInt32(reader.GetOrdinal("TuesdayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Wednesday")))
                     p.Wednesday = reader.GetInt32(reader.GetOrdinal("Wednesday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("WednesdayType")))
-                    p.WednesdayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("WednesdayType"));
+                    p.WednesdayType = (TimeType)reader.GetInt32(reader.GetOrdinal("WednesdayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Thursday")))
                     p.Thursday = reader.GetInt32(reader.GetOrdinal("Thursday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("ThursdayType")))
-                    p.ThursdayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("ThursdayType"));
+                    p.ThursdayType = (TimeType)reader.GetInt32(reader.GetOrdinal("ThursdayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Friday")))
                     p.Friday = reader.GetInt32(reader.GetOrdinal("Friday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("FridayType")))
-                    p.FridayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("FridayType"));
+                    p.FridayType = (TimeType)reader.GetInt32(reader.GetOrdinal("FridayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Saturday")))
                     p.Saturday = reader.GetInt32(reader.GetOrdinal("Saturday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("SaturdayType")))
-                    p.SaturdayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("SaturdayType"));
+                    p.SaturdayType = (TimeType)reader.GetInt32(reader.GetOrdinal("SaturdayType"));
                 if (!reader.IsDBNull(reader.GetOrdinal("Sunday")))
                     p.Sunday = reader.GetInt32(reader.GetOrdinal("Sunday"));
                 if (!reader.IsDBNull(reader.GetOrdinal("SundayType")))
-                    p.SundayType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("SundayType"));
+                    p.SundayType = (TimeType)reader.GetInt32(reader.GetOrdinal("SundayType"));
             }
 
             return p;

@@ -1,8 +1,7 @@
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using WelteDor.Library.Exceptions;
-using WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Library.Objects;
 
-namespace WelteDor.Data
+namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Holds no members and touches no data.
