@@ -210,7 +210,7 @@ namespace AlbeZo.WelteDor.Manager
 
                             // This must run before SelectedIndex is set to -1 below, because it
                             // reads the username from the current list selection.
-                            Logging.Write("A ratings policy for the user " + lstRatingsUsers.SelectedItem + " has been deleted.", "Usage", LogPriority.Informational, LogType.RatingsPolicyDelete, lstRatingsUsers.SelectedItem.ToString());
+                            Logging.Write("A ratings policy for the user " + lstRatingsUsers.SelectedItem + " has been deleted.", "Usage", LogPriority.Low, LogType.RatingPolicyDel, lstRatingsUsers.SelectedItem.ToString());
 
                             // The editor is reset before the lists are repopulated, so rebinding
                             // starts from an empty editor.
@@ -288,7 +288,7 @@ namespace AlbeZo.WelteDor.Manager
                             ratingsDAO.Save(ratingUser);
                         }
 
-                        Logging.Write("A ratings policy for the user " + cboNewUserUsernames.SelectedItem + " has been updated.", "Usage", LogPriority.Informational, LogType.RatingsPolicyUpdate, cboNewUserUsernames.SelectedItem.ToString());
+                        Logging.Write("A ratings policy for the user " + cboNewUserUsernames.SelectedItem + " has been updated.", "Usage", LogPriority.Low, LogType.RatingPolicyUp, cboNewUserUsernames.SelectedItem.ToString());
 
                         // Deselecting the list raises SelectedIndexChanged, which clears the
                         // editor; the explicit resets below repeat that clearing.
@@ -334,7 +334,7 @@ namespace AlbeZo.WelteDor.Manager
 
                         ratingsDAO.Save(ratingUser);
 
-                        Logging.Write("A new ratings policy for the user " + cboNewUserUsernames.SelectedItem + " has been created.", "Usage", LogPriority.Informational, LogType.RatingsPolicyAdd, cboNewUserUsernames.SelectedItem.ToString());
+                        Logging.Write("A new ratings policy for the user " + cboNewUserUsernames.SelectedItem + " has been created.", "Usage", LogPriority.Low, LogType.RatingPolicyAdd, cboNewUserUsernames.SelectedItem.ToString());
 
                         // Unlike the update path, the create path keeps the editor's values after
                         // saving.

@@ -175,6 +175,11 @@ AS
 	SELECT [Id], [Name], [Publisher], [Content], [Rating], [RatingType], [Platforms], [FileName], [Path], [InternalName], [ProductName], [Company], [DirectoryName], [DateAdded], [WasChecked], [DateChecked], [NotAGame], [Hash] FROM dbo.Games WHERE [ProductName] = @Name AND [Company] = @Company
 GO
 
+CREATE PROCEDURE dbo.Games_GetGameIds
+AS
+	SELECT [Id] FROM dbo.Games ORDER BY [Id]
+GO
+
 CREATE PROCEDURE dbo.Games_GetGamesList
 AS
 	SELECT [Name] FROM dbo.Games ORDER BY [Name]

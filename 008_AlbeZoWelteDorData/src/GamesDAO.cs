@@ -5,6 +5,7 @@ using log4net;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
+using AlbeZo.WelteDor.Library.Collections;
 using AlbeZo.WelteDor.Library.Objects;
 
 namespace AlbeZo.WelteDor.Data
@@ -353,6 +354,37 @@ namespace AlbeZo.WelteDor.Data
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
             }
+            return result;
+        }
+
+        /// <summary>
+        /// Every stored game, read one by one by Id. Null when the Id query fails.
+        /// </summary>
+        public GameCollection GetGames()
+        {
+            ArrayList ids = new ArrayList();
+            try
+            {
+                Database requestDB = DatabaseFactory.CreateDatabase();
+                DbCommand requestCMD = requestDB.GetStoredProcCommand("Games_GetGameIds");
+                using (IDataReader r = requestDB.ExecuteReader(requestCMD))
+                {
+                    while (r.Read())
+                        ids.Add(r.GetInt32(0));
+                }
+            }
+            catch (Exception ex)
+            {
+                if (log.IsErrorEnabled)
+                {
+                    log.Error("A database error occured, Message: " + ex.Message, ex);
+                }
+                return null;
+            }
+
+            GameCollection result = new GameCollection();
+            foreach (int id in ids)
+                result.Add(this.GetGame(id));
             return result;
         }
 

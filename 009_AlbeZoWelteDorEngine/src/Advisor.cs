@@ -52,7 +52,7 @@ namespace AlbeZo.WelteDor.Engine
             if (rating != null)
                 return (RatingType)rating;
             else
-                return RatingType.NU;
+                return RatingType.Unknown;
 		}
 
         public GameRatingDetail GetESRBGameDetail(string title, string publisher, string fileName, string directoryName, string productName)

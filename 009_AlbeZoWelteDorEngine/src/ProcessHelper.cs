@@ -123,6 +123,7 @@ namespace AlbeZo.WelteDor.Engine
             gp.InternalName = p.MainModule.FileVersionInfo.InternalName;
             gp.ProductName = p.MainModule.FileVersionInfo.ProductName;
             gp.Process = p; // Set the instance of the System.Diagnostics.Process
+            gp.UserName = GetOwnerForProcess(processId);
             // Queries the process by id a second time; if that lookup fails, Modules is built from
             // null and the foreach throws, which the catch turns into a null result.
             gp.Modules = CreateGameModules(GetModulesForProcess(processId));

@@ -35,7 +35,7 @@ namespace AlbeZo.WelteDor.Engine {
             // away.
             if(gamesData.DoesGameExist(gameProcess.FullPath)) {
                 game = gamesData.GetGame(gameProcess.FullPath);
-                return game.RatingType.Value;
+                return (RatingType)game.RatingType.Value;
             }
 
             if(game == null) {
@@ -45,7 +45,7 @@ namespace AlbeZo.WelteDor.Engine {
 
             // A stored game with no rating counts as not found and goes to the advisor.
             if(game != null && game.RatingType.HasValue) {
-                return game.RatingType.Value;
+                return (RatingType)game.RatingType.Value;
             }
             else {
                 // The advisor is tried last, with the internal name, company, file name, directory

@@ -89,7 +89,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
                         if (game.Content == null || game.Platforms == null || game.Publisher == null || game.Rating == null)
                         {
                             //Make sure we're not dealing with a rating exception
-                            if (rating != RatingType.None)
+                            if (rating != RatingType.Unknown)
                             {
                                 GameRatingDetail grd;
                                 if (p != null)
@@ -115,7 +115,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
                 // See if the game hash is valid. If not, update it
                 if (game != null && !game.IsHashValid())
                 {
-                    Logging.Write("A Game (" + game.Name + ") hash is invalid, Id = " + game.Id, "Games", LogPriority.Highest, LogType.GameHashInvalid);
+                    Logging.Write("A Game (" + game.Name + ") hash is invalid, Id = " + game.Id, "Games", LogPriority.High, LogType.GameInvalid);
 
                     // See if the game HAS been checked
                     if (game != null && game.WasChecked)
@@ -129,7 +129,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
                         game.RatingType = (int)rating;
 
                         //Make sure we're not dealing with a rating exception
-                        if (rating != RatingType.None)
+                        if (rating != RatingType.Unknown)
                         {
                             GameRatingDetail grd = adv.GetESRBGameDetail(internalName, company, StringTools.GetFileName(fullPath), 
                                 StringTools.GetDirectoryName(fullPath, true), productName);
@@ -156,7 +156,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
                         StringTools.GetDirectoryName(fullPath, true), productName);
 
                     //Make sure we're not dealing with a rating exception
-                    if (rating != RatingType.None)
+                    if (rating != RatingType.Unknown)
                         grd = adv.GetESRBGameDetail(internalName, company, StringTools.GetFileName(fullPath), 
                             StringTools.GetDirectoryName(fullPath, true), productName);
 
@@ -168,7 +168,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
 
                     gamesDAO.Save(game);
                     
-                    Logging.Write("A new Game (" + game.Name + ") has been acquired and saved, Id = " + game.Id, "Games", LogPriority.Highest, LogType.NewGameAcquired);
+                    Logging.Write("A new Game (" + game.Name + ") has been acquired and saved, Id = " + game.Id, "Games", LogPriority.High, LogType.GameNew);
                 }
             }
 

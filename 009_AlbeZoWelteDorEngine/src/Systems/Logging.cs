@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Microsoft.Practices.EnterpriseLibrary.Logging;
-using Microsoft.Practices.EnterpriseLibrary.Logging.Configuration;
 
 using AlbeZo.WelteDor.Library.Enumerations;
 

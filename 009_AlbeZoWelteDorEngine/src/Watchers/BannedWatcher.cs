@@ -34,7 +34,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers
            // Set before starting the thread so the worker's loop condition is already true on its
            // first check.
            watcherActive = true;
-           AlbeZo.WelteDor.Engine.Systems.Logging.Write("The banned games watcher system has been started.", "Banned", LogPriority.Low, LogType.BannedWatcherStarted);
+           AlbeZo.WelteDor.Engine.Systems.Logging.Write("The banned games watcher system has been started.", "Banned", LogPriority.Low, LogType.BannedStartStop);
            // A Thread can be started only once. Stop nulls the field, so a later Start builds a
            // fresh thread here.
            if (watcher != null)
@@ -53,7 +53,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers
            // Cleared before the abort so the loop also ends at its next check if the abort does
            // not take effect at once.
            watcherActive = false;
-           AlbeZo.WelteDor.Engine.Systems.Logging.Write("The banned games watcher system has been stopped.", "Banned", LogPriority.Low, LogType.BannedWatcherStopped);
+           AlbeZo.WelteDor.Engine.Systems.Logging.Write("The banned games watcher system has been stopped.", "Banned", LogPriority.Low, LogType.BannedStartStop);
            if (watcher != null)
            {
                watcher.Abort();
@@ -102,7 +102,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers
                                        ("Killed a Banned Game (" + game.Name + ") using the SYSTEM policy, Id = " + game.Id
                                         , "Banned"
                                         , LogPriority.Medium
-                                        , LogType.IdentifiedBannedGameStopped
+                                        , LogType.BannedViolation
                                         , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
 
                                    // The warning is shown before the kill, and the log entry is
@@ -116,7 +116,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers
                                        ("Killed a Banned Game (" + game.Name + ") using the users policy, Id = " + game.Id
                                         , "Banned"
                                         , LogPriority.Medium
-                                        , LogType.IdentifiedBannedGameStopped
+                                        , LogType.BannedViolation
                                         , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
 
                                    // Only a per-user ban e-mails the administrator. A system-wide
@@ -136,7 +136,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers
                                AlbeZo.WelteDor.Engine.Systems.Logging.Write("Game Unknown: " + gameProcess.Process.MainModule.FileName
                                    , "Banned"
                                    , LogPriority.Medium
-                                   , LogType.UnIdentifiedGameANDStopped
+                                   , LogType.Banned
                                    , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
                            }
                        }

@@ -31,7 +31,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers {
 		/// Starts the worker thread that processes games.
 		/// </summary>
 		public void Start() {
-			Logging.Write("The ratings watcher system has been started.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherStarted);
+			Logging.Write("The ratings watcher system has been started.", "Ratings", LogPriority.Medium, LogType.RatingStartStop);
 			RatingsWatcher.ratingsWatcherActive = true;
 
 			if(RatingsWatcher.watcher != null) {
@@ -48,7 +48,7 @@ namespace AlbeZo.WelteDor.Engine.Watchers {
 		/// Closes our worker thread that processes games.
 		/// </summary>
 		public void Stop() {
-			Logging.Write("The ratings watcher system has been stopped.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherStarted);
+			Logging.Write("The ratings watcher system has been stopped.", "Ratings", LogPriority.Medium, LogType.RatingStartStop);
 			RatingsWatcher.ratingsWatcherActive = false;
 
 			if(RatingsWatcher.watcher != null) {
@@ -99,42 +99,42 @@ namespace AlbeZo.WelteDor.Engine.Watchers {
 									// Each branch closes the process before the warning is shown.
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Unknown rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Unknown rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.AdultsOnly && !policy.AllowAO.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Adults Only rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Adults Only rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.Mature && !policy.AllowM.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Mature rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Mature rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.Teen && !policy.AllowT.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Teen rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Teen rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
-								else if(detectedRatingType == RatingType.TenPlus && !policy.Allow10P.Value) {
+								else if(detectedRatingType == RatingType.Everyone10Plus && !policy.Allow10P.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an 10+ rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an 10+ rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.Everyone && !policy.AllowE.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Everyone rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Everyone rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.EarlyChildhood && !policy.AllowEC.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Early Childhood rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Early Childhood rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 								else if(detectedRatingType == RatingType.RatingPending && !policy.AllowRP.Value) {
 									ProcessHelper.Instance.KillProcess(gameProcess.Id);
 									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Rating Pending rating.", "Ratings", LogPriority.Normal, LogType.RatingsWatcherKill, policy.UserName);
+									Logging.Write("Stopping a game (" + game.Id + ") with an Rating Pending rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
 								}
 							}
 						}
