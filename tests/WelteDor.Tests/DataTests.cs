@@ -319,10 +319,10 @@ namespace WelteDor.Tests
             Assert.Equal(500, stored.UsageSleepTimer);
 
             stored.AdminPassword = null;
-            stored.SmtpServer = "mail.localhost";
+            stored.SmtpServer = "127.0.0.1";
             dao.Save(stored);
             Setting again = dao.Get();
-            Assert.Equal("mail.localhost", again.SmtpServer);
+            Assert.Equal("127.0.0.1", again.SmtpServer);
             Assert.True(Hash.VerifyHash("first", "SHA256", again.AdminPassword));
         }
     }
