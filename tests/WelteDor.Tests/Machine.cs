@@ -66,6 +66,36 @@ namespace WelteDor.Tests
             }
         }
 
+        public static string FakeGamePath(string windowsPath)
+        {
+            return Path.Combine(Path.Combine(Folder, "fakegame"), windowsPath);
+        }
+
+        /// <summary>
+        /// Waits for the process to end, pressing Return now and then for the warning boxes.
+        /// </summary>
+        public static bool WaitForExitDismissingWarnings(Process process, int milliseconds)
+        {
+            for (int waited = 0; waited < milliseconds; waited += 400)
+            {
+                if (process.WaitForExit(300))
+                    return true;
+                Wait(Start("xdotool", "key Return"));
+            }
+            return process.HasExited;
+        }
+
+        /// <summary>
+        /// Runs the action (a watcher's Stop) while pressing Return for any warning box still open.
+        /// </summary>
+        public static void DismissingWarnings(ThreadStart action)
+        {
+            Thread thread = new Thread(action);
+            thread.Start();
+            while (!thread.Join(300))
+                Wait(Start("xdotool", "key Return"));
+        }
+
         /// <summary>
         /// A native process that looks like a DirectX game: a copy of sleep whose file name is
         /// the Windows path, started with empty libd3d9.so and libdsound.so preloaded.
@@ -80,7 +110,7 @@ namespace WelteDor.Tests
                 if (!File.Exists(Path.Combine(libraries, library)))
                     Wait(Start("gcc", "-shared -fPIC -o \"" + Path.Combine(libraries, library) + "\" \"" + empty + "\""));
 
-            string program = Path.Combine(libraries, windowsPath);
+            string program = FakeGamePath(windowsPath);
             File.Copy("/bin/sleep", program, true);
             // Mono turns backslashes in a program's name into slashes, so a shell execs it.
             ProcessStartInfo start = new ProcessStartInfo("/bin/sh", "-c \"exec \\\"$0\\\" 600\" \"" + program + "\"");
