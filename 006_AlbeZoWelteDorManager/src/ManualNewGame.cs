@@ -10,7 +10,6 @@ using AlbeZo.WelteDor.Engine.Managers;
 using AlbeZo.WelteDor.Data;
 
 using AlbeZo.WelteDor.Engine.Factories;
-using AlbeZo.WelteDor.Engine.Models;
 
 namespace AlbeZo.WelteDor.Manager
 {

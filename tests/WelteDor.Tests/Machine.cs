@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Web;
+using Xunit;
 
 namespace WelteDor.Tests
 {
@@ -83,6 +84,23 @@ namespace WelteDor.Tests
                 Wait(Start("xdotool", "key Return"));
             }
             return process.HasExited;
+        }
+
+        /// <summary>
+        /// Runs the action on this (the forms') thread while another thread answers, in order,
+        /// the message boxes with the given captions by pressing Return in each (the default
+        /// button: Yes or OK).
+        /// </summary>
+        public static void AnsweringBoxes(ThreadStart action, params string[] captions)
+        {
+            Thread answerer = new Thread(delegate ()
+            {
+                foreach (string caption in captions)
+                    Wait(Start("xdotool", "search --sync --onlyvisible --name \"^" + caption + "$\" key --window %1 Return"));
+            });
+            answerer.Start();
+            action();
+            Assert.True(answerer.Join(20000), "Not every box was shown: " + string.Join(", ", captions));
         }
 
         /// <summary>
