@@ -107,7 +107,7 @@ namespace WelteDor.Tests
         [Fact]
         public void RatingsAnswerForAProcessFromTheStoreOrTheAdvisor()
         {
-            Process game = Machine.StartFakeGame(@"C:\Games\Night Hunter\Night Hunter.exe");
+            Process game = Machine.StartFakeGame(@"C:\Games\Night Hunter\Hunter Rated.exe");
             try
             {
                 GameProcess process = ProcessHelper.Instance.GetProcessById(game.Id);
