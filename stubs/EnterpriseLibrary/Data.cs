@@ -40,6 +40,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 	public class Database
 	{
 		private static readonly object CreateLock = new object();
+		private static readonly Regex Assignment = new Regex(@"^(?:SELECT|SET)\s+(@\w+)\s*=\s*(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		private static readonly Dictionary<string, Dictionary<string, string>> ProceduresByScript = new Dictionary<string, Dictionary<string, string>>();
 
 		private readonly string m_file;
@@ -161,7 +162,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 				for (int i = 0; i < statements.Count; i++)
 				{
 					string statement = statements[i];
-					Match assignment = Regex.Match(statement, @"^(?:SELECT|SET)\s+(@\w+)\s*=\s*(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+					Match assignment = Assignment.Match(statement);
 					if (assignment.Success)
 					{
 						DbParameter target = command.Parameters[assignment.Groups[1].Value];
@@ -195,7 +196,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 					return new SqlServerTypedReader(empty);
 				}
 				if (result == Result.Scalar)
-					return scalar == null || scalar is DBNull ? scalar : ToSqlServerType(scalar, DbType.Object);
+					return scalar == null ? null : ToSqlServerType(scalar, DbType.Object);
 				return rows;
 			}
 			finally
@@ -208,7 +209,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 		private static bool OnlyAssignmentsFollow(List<string> statements, int index)
 		{
 			for (int i = index + 1; i < statements.Count; i++)
-				if (!Regex.IsMatch(statements[i], @"^(?:SELECT|SET)\s+@\w+\s*=", RegexOptions.IgnoreCase))
+				if (!Assignment.IsMatch(statements[i]))
 					return false;
 			return true;
 		}
