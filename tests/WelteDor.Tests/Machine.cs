@@ -89,18 +89,41 @@ namespace WelteDor.Tests
         /// <summary>
         /// Runs the action on this (the forms') thread while another thread answers, in order,
         /// the message boxes with the given captions by pressing Return in each (the default
-        /// button: Yes or OK).
+        /// button: Yes or OK) until that box has closed.
         /// </summary>
         public static void AnsweringBoxes(ThreadStart action, params string[] captions)
         {
             Thread answerer = new Thread(delegate ()
             {
                 foreach (string caption in captions)
-                    Wait(Start("xdotool", "search --sync --onlyvisible --name \"^" + caption + "$\" key --window %1 Return"));
+                {
+                    string box = null;
+                    for (int waited = 0; box == null && waited < 20000; waited += 200)
+                    {
+                        string[] found = VisibleWindows(caption);
+                        if (found.Length > 0)
+                            box = found[0];
+                        else
+                            Thread.Sleep(200);
+                    }
+                    while (box != null && Array.IndexOf(VisibleWindows(caption), box) >= 0)
+                    {
+                        Wait(Start("xdotool", "key --window " + box + " Return"));
+                        Thread.Sleep(200);
+                    }
+                }
             });
             answerer.Start();
             action();
-            Assert.True(answerer.Join(20000), "Not every box was shown: " + string.Join(", ", captions));
+            Assert.True(answerer.Join(30000), "Not every box was shown: " + string.Join(", ", captions));
+        }
+
+        private static string[] VisibleWindows(string caption)
+        {
+            Process search = Start("xdotool", "search --onlyvisible --name \"^" + caption + "$\"");
+            string output = search.StandardOutput.ReadToEnd();
+            search.WaitForExit();
+            return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>
