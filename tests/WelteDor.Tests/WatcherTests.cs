@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using AlbeZo.WelteDor.Data;
 using AlbeZo.WelteDor.Engine.Managers;
 using AlbeZo.WelteDor.Engine.Watchers;
@@ -22,6 +23,10 @@ namespace WelteDor.Tests
 
         public WatcherTests()
         {
+            // Under Mono, a watcher thread that opens the X display for its first warning box can
+            // fail while this thread is starting xdotool processes; opening it here first avoids
+            // that race.
+            new Control().Dispose();
             Machine.StartStandInServer();
             SettingsDAO settings = new SettingsDAO();
             Setting setting = settings.Get();
