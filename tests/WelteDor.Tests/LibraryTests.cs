@@ -42,15 +42,26 @@ namespace WelteDor.Tests
             Assert.True(ratings.IsHashValid());
             ratings.AllowM = true;
             Assert.False(ratings.IsHashValid());
+            ratings = new RatingsPolicy { UserName = "kid", AllowEC = true };
+            ratings.Hash = ratings.ComputeHash();
+            ratings.AllowEC = null;
+            ratings.AllowE = true;
+            Assert.False(ratings.IsHashValid());
 
             UsagePolicy usage = new UsagePolicy { UserName = "kid", Monday = 2, MondayType = TimeType.Hours };
             usage.Hash = usage.ComputeHash();
             Assert.True(usage.IsHashValid());
             usage.MondayType = TimeType.Minutes;
-            Assert.True(usage.IsHashValid());
+            Assert.False(usage.IsHashValid());
+            usage.MondayType = TimeType.Hours;
             usage.Monday = 3;
             Assert.False(usage.IsHashValid());
             Assert.False(new UsagePolicy().IsHashValid());
+            usage = new UsagePolicy { UserName = "kid", Monday = 1, Tuesday = 2 };
+            usage.Hash = usage.ComputeHash();
+            usage.Monday = 12;
+            usage.Tuesday = null;
+            Assert.False(usage.IsHashValid());
         }
 
         [Fact]

@@ -264,20 +264,27 @@ namespace WelteDor.Library.Objects
 
                 structure.Append(m_username);
                 
+                structure.Append('|');
                 if (m_monday != null)
-                    structure.Append(m_monday.Value.ToString());
+                    structure.Append(m_monday.Value.ToString()).Append(m_mondayType);
+                structure.Append('|');
                 if (m_tuesday != null)
-                    structure.Append(m_tuesday.Value.ToString());
+                    structure.Append(m_tuesday.Value.ToString()).Append(m_tuesdayType);
+                structure.Append('|');
                 if (m_wednesday != null)
-                    structure.Append(m_wednesday.Value.ToString());
+                    structure.Append(m_wednesday.Value.ToString()).Append(m_wednesdayType);
+                structure.Append('|');
                 if (m_thursday != null)
-                    structure.Append(m_thursday.Value.ToString());
+                    structure.Append(m_thursday.Value.ToString()).Append(m_thursdayType);
+                structure.Append('|');
                 if (m_friday != null)
-                    structure.Append(m_friday.Value.ToString());
+                    structure.Append(m_friday.Value.ToString()).Append(m_fridayType);
+                structure.Append('|');
                 if (m_saturday != null)
-                    structure.Append(m_saturday.Value.ToString());
+                    structure.Append(m_saturday.Value.ToString()).Append(m_saturdayType);
+                structure.Append('|');
                 if (m_sunday != null)
-                    structure.Append(m_sunday.Value.ToString());
+                    structure.Append(m_sunday.Value.ToString()).Append(m_sundayType);
 
                 return Common.Hash.ComputeHash(structure.ToString(), "SHA256", null);
             }

@@ -6,7 +6,7 @@ namespace AlbeZo.WelteDor.Library.Collections
 	public class LogsCollection : List<Log>
 	{
 		/// <summary>
-		/// Sums only entries that have a Time and a Minute or Hour type; others count as zero. Two
+		/// Sums only entries that have a Time and a Minutes or Hours type; others count as zero. Two
 		/// hours plus 15 minutes gives 135. An empty list gives 0.
 		/// </summary>
 		public int GetTotalPlayMinutes()

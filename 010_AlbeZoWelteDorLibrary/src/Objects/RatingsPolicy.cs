@@ -215,29 +215,39 @@ namespace AlbeZo.WelteDor.Library.Objects
 		/// </summary>
 		private string GetHashText()
 		{
-			// The hash input is the user name followed by each set flag in the fixed order EC, E,
-			// 10P, T, M, AO, RP, Unknown. Id and Timestamp are not part of it. Reordering or
-			// adding fields alters every result, so stored Hash values would stop verifying.
+			// The hash input is the user name followed, for each flag in the fixed order EC, E,
+			// 10P, T, M, AO, RP, Unknown, by a separator and the flag when it is set, so an unset
+			// flag cannot make two policies give the same text. Id and Timestamp are not part of
+			// it. Reordering or adding fields alters every result, so stored Hash values would stop
+			// verifying.
 			StringBuilder sb = new StringBuilder();
 			
 			if (this.m_userName != null) 
 				sb.Append(this.m_userName);
 			// bool.ToString gives "True" or "False" whatever the culture, so no culture argument
 			// is needed here.
+			sb.Append('|');
 			if (m_allowEC.HasValue == true)
 				sb.Append(m_allowEC.Value.ToString());
+			sb.Append('|');
 			if (m_allowE.HasValue == true)
 				sb.Append(m_allowE.Value.ToString());
+            sb.Append('|');
             if (m_allow10P.HasValue == true)
                 sb.Append(m_allow10P.Value.ToString());
+            sb.Append('|');
             if (m_allowT.HasValue == true)
                 sb.Append(m_allowT.Value.ToString());
+            sb.Append('|');
             if (m_allowM.HasValue == true)
                 sb.Append(m_allowM.Value.ToString());
+            sb.Append('|');
             if (m_allowAO.HasValue == true)
                 sb.Append(m_allowAO.Value.ToString());
+            sb.Append('|');
             if (m_allowRP.HasValue == true)
                 sb.Append(m_allowRP.Value.ToString());
+            sb.Append('|');
             if (m_allowUnknown.HasValue == true)
                 sb.Append(m_allowUnknown.Value.ToString());
 

@@ -435,30 +435,38 @@ namespace AlbeZo.WelteDor.Library.Objects
         /// </summary>
         private string GetHashText()
         {
-            // The hash input is the user name followed by each day count that has a value, Monday
-            // to Sunday, with nothing between them. Id, the dates, Timestamp and the day TimeTypes
-            // are not part of it. Changing this order or adding a field alters every result, so
-            // previously stored Hash values would stop verifying.
+            // The hash input is the user name, then for each day, Monday to Sunday, a separator and,
+            // when the count has a value, the count and its TimeType, so that no two schedules give
+            // the same text. Id, the dates and Timestamp are not part of it. Changing this order or
+            // adding a field alters every result, so previously stored Hash values would stop
+            // verifying.
             StringBuilder sb = new StringBuilder();
             
             if (this.m_userName != null) 
                 sb.Append(this.m_userName);
             // Invariant culture keeps the digits the same whatever the current thread culture is,
             // so a hash computed under one locale still verifies under another.
+            sb.Append('|');
             if (m_monday.HasValue == true) 
-                sb.Append(m_monday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_monday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_mondayType);
+            sb.Append('|');
             if (m_tuesday.HasValue == true) 
-                sb.Append(m_tuesday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_tuesday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_tuesdayType);
+            sb.Append('|');
             if (m_wednesday.HasValue == true) 
-                sb.Append(m_wednesday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_wednesday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_wednesdayType);
+            sb.Append('|');
             if (m_thursday.HasValue == true) 
-                sb.Append(m_thursday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_thursday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_thursdayType);
+            sb.Append('|');
             if (m_friday.HasValue == true) 
-                sb.Append(m_friday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_friday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_fridayType);
+            sb.Append('|');
             if (m_saturday.HasValue == true) 
-                sb.Append(m_saturday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_saturday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_saturdayType);
+            sb.Append('|');
             if (m_sunday.HasValue == true) 
-                sb.Append(m_sunday.Value.ToString(CultureInfo.InvariantCulture));
+                sb.Append(m_sunday.Value.ToString(CultureInfo.InvariantCulture)).Append(m_sundayType);
                          
             // The algorithm name here must match the one IsHashValid passes to VerifyHash.
             return sb.ToString();
