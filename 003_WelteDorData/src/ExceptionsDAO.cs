@@ -75,8 +75,7 @@ namespace WelteDor.Data
         }
 
         /// <summary>
-        /// A null id is a silent no-op. Database errors are logged and swallowed, so callers cannot
-        /// tell a failed delete from a successful one.
+        /// A null id is a silent no-op. Database errors are logged and rethrown.
         /// </summary>
         public void Delete(int? id)
         {
@@ -98,6 +97,7 @@ namespace WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
         }
 
@@ -123,6 +123,7 @@ namespace WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
         }
 

@@ -72,15 +72,15 @@ namespace WelteDor.Data
         }
 
         /// <summary>
-        /// Most values are sent as DbType.String here but as typed values on insert, so the
-        /// procedure's parameter types must accept both.
+        /// Id, ParentId, Time and Timestamp are sent as DbType.String here but as typed values on
+        /// insert, so the procedure's parameter types must accept both.
         /// </summary>
         private Log Update(Log l)
         {
             Database db = DatabaseFactory.CreateDatabase();
             System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_UpdateLog");
             db.AddInParameter(cmd, "@Id", DbType.String, l.Id);
-            db.AddInParameter(cmd, "@Type", DbType.String, l.LogType);
+            db.AddInParameter(cmd, "@Type", DbType.Int32, (int)l.LogType);
             db.AddInParameter(cmd, "@ParentId", DbType.String, l.ParentId);
             db.AddInParameter(cmd, "@Username", DbType.String, l.Username);
             db.AddInParameter(cmd, "@Time", DbType.String, l.Time);
@@ -101,8 +101,11 @@ namespace WelteDor.Data
             System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_GetLog");
             db.AddInParameter(cmd, "@Id", DbType.Int32, id);
 
-            // Returns null when no row matches. The reader is not closed here.
-            return FillLog(db.ExecuteReader(cmd));
+            // Returns null when no row matches.
+            using (IDataReader reader = db.ExecuteReader(cmd))
+            {
+                return FillLog(reader);
+            }
         }
 
         /// <summary>
@@ -115,17 +118,19 @@ namespace WelteDor.Data
             {
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_GetLogs");
-                IDataReader reader = db.ExecuteReader(cmd);
-                if (reader != null)
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    lc = new LogsCollection();
-                    Log l = FillLog(reader);
-                    // FillLog reads one row per call and returns null at the end of the rows,
-                    // which ends the loop.
-                    while (l != null)
+                    if (reader != null)
                     {
-                        lc.Add(l);
-                        l = FillLog(reader);
+                        lc = new LogsCollection();
+                        Log l = FillLog(reader);
+                        // FillLog reads one row per call and returns null at the end of the rows,
+                        // which ends the loop.
+                        while (l != null)
+                        {
+                            lc.Add(l);
+                            l = FillLog(reader);
+                        }
                     }
                 }
             }
@@ -149,15 +154,17 @@ namespace WelteDor.Data
             {
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_GetTopLogs");
-                IDataReader reader = db.ExecuteReader(cmd);
-                if (reader != null)
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    lc = new LogsCollection();
-                    Log l = FillLog(reader);
-                    while (l != null)
+                    if (reader != null)
                     {
-                        lc.Add(l);
-                        l = FillLog(reader);
+                        lc = new LogsCollection();
+                        Log l = FillLog(reader);
+                        while (l != null)
+                        {
+                            lc.Add(l);
+                            l = FillLog(reader);
+                        }
                     }
                 }
             }
@@ -185,6 +192,7 @@ namespace WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
         }
 
@@ -202,7 +210,10 @@ namespace WelteDor.Data
                 db.AddInParameter(cmd, "@GameId", DbType.Int32, gameId);
                 db.AddInParameter(cmd, "@Username", DbType.String, username);
                 db.AddInParameter(cmd, "@Day", DbType.DateTime, day);
-                l = FillLog(db.ExecuteReader(cmd));
+                using (IDataReader reader = db.ExecuteReader(cmd))
+                {
+                    l = FillLog(reader);
+                }
 
             }
             catch (Exception ex)
@@ -226,15 +237,17 @@ namespace WelteDor.Data
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_GetUsageLog");
                 db.AddInParameter(cmd, "@Username", DbType.String, userName);
-                IDataReader reader = db.ExecuteReader(cmd);
-                if (reader != null)
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    lc = new LogsCollection();
-                    Log l = FillLog(reader);
-                    while (l != null)
+                    if (reader != null)
                     {
-                        lc.Add(l);
-                        l = FillLog(reader);
+                        lc = new LogsCollection();
+                        Log l = FillLog(reader);
+                        while (l != null)
+                        {
+                            lc.Add(l);
+                            l = FillLog(reader);
+                        }
                     }
                 }
             }
@@ -257,15 +270,17 @@ namespace WelteDor.Data
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Logs_GetUsageLogForDay");
                 db.AddInParameter(cmd, "@Username", DbType.String, userName);
                 db.AddInParameter(cmd, "@Day", DbType.DateTime, day);
-                IDataReader reader = db.ExecuteReader(cmd);
-                if (reader != null)
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    lc = new LogsCollection();
-                    Log l = FillLog(reader);
-                    while (l != null)
+                    if (reader != null)
                     {
-                        lc.Add(l);
-                        l = FillLog(reader);
+                        lc = new LogsCollection();
+                        Log l = FillLog(reader);
+                        while (l != null)
+                        {
+                            lc.Add(l);
+                            l = FillLog(reader);
+                        }
                     }
                 }
             }

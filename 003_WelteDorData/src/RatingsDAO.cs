@@ -66,8 +66,11 @@ namespace WelteDor.Data
 
             database.AddInParameter(dbCommand, "@ProductName", System.Data.DbType.String, productName);
 
-            // Use our database context to execute the command.
-            return FillRating(database.ExecuteReader(dbCommand));
+            // Use our database context to execute the command; disposing the reader closes it.
+            using (System.Data.IDataReader reader = database.ExecuteReader(dbCommand))
+            {
+                return FillRating(reader);
+            }
 
         }
 
@@ -114,7 +117,7 @@ namespace WelteDor.Data
 
                 // Platforms
                 if (!reader.IsDBNull(reader.GetOrdinal("Platforms")))
-                    rating.ESRBRating = reader.GetString(reader.GetOrdinal("Platforms"));
+                    rating.Platforms = reader.GetString(reader.GetOrdinal("Platforms"));
 
                 // FileName
                 if (!reader.IsDBNull(reader.GetOrdinal("FileName")))

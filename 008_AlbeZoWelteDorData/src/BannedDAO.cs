@@ -90,7 +90,7 @@ namespace AlbeZo.WelteDor.Data
         }
 
         /// <summary>
-        /// The reader is not closed here, so it stays open until it is collected.
+        /// The reader is closed once the policy is read.
         /// </summary>
         public BannedPolicy GetBannedPolicy(int? id)
         {
@@ -98,7 +98,10 @@ namespace AlbeZo.WelteDor.Data
             System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Banned_GetBannedPolicyById");
             db.AddInParameter(cmd, "@Id", DbType.Int32, id);
 
-            return FillBannedPolicyObject(db.ExecuteReader(cmd));
+            using (IDataReader reader = db.ExecuteReader(cmd))
+            {
+                return FillBannedPolicyObject(reader);
+            }
         }
 
         public BannedPolicy GetBannedPolicy(int? gameId, string username)
@@ -118,7 +121,10 @@ namespace AlbeZo.WelteDor.Data
             db.AddInParameter(cmd, "@Id", DbType.Int32, gameId);
             db.AddInParameter(cmd, "@UserId", DbType.String, username);
 
-            return FillBannedPolicyObject(db.ExecuteReader(cmd));
+            using (IDataReader reader = db.ExecuteReader(cmd))
+            {
+                return FillBannedPolicyObject(reader);
+            }
         }
 
         /// <summary>
@@ -133,10 +139,12 @@ namespace AlbeZo.WelteDor.Data
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("BannedPolicy_GetGamesList");
                 ArrayList temp = new ArrayList(); ;
-                IDataReader reader = db.ExecuteReader(cmd);
-                while (reader.Read())
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    temp.Add(reader[0].ToString());
+                    while (reader.Read())
+                    {
+                        temp.Add(reader[0].ToString());
+                    }
                 }
 
                 list = new string[temp.Count];
@@ -181,8 +189,7 @@ namespace AlbeZo.WelteDor.Data
         }
 
         /// <summary>
-        /// Sets p.Id from the output parameter. On failure the error is logged and p comes back
-        /// with Id still null, so a later Save tries the insert again.
+        /// Sets p.Id from the output parameter. On failure the error is logged and rethrown.
         /// </summary>
         private BannedPolicy Insert(BannedPolicy p)
         {
@@ -203,12 +210,13 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return p;
         }
 
         /// <summary>
-        /// Returns the same instance whether or not the update succeeded.
+        /// Returns the same instance; a failed update is logged and rethrown.
         /// </summary>
         private BannedPolicy Update(BannedPolicy p)
         {
@@ -228,13 +236,14 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return p;
         }
 
         /// <summary>
-        /// ExecuteScalar is used for a delete, so any returned value is ignored. Failures are only
-        /// logged.
+        /// ExecuteScalar is used for a delete, so any returned value is ignored. Failures are logged
+        /// and rethrown.
         /// </summary>
         public void Delete(int? id)
         {
@@ -251,6 +260,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
         }
         /// <summary>
@@ -267,10 +277,12 @@ namespace AlbeZo.WelteDor.Data
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Banned_GetUsersForGame");
                 db.AddInParameter(cmd, "@GameId", DbType.Int32, gameId);
                 ArrayList temp = new ArrayList(); ;
-                IDataReader reader = db.ExecuteReader(cmd);
-                while (reader.Read())
+                using (IDataReader reader = db.ExecuteReader(cmd))
                 {
-                    temp.Add(reader[0].ToString());
+                    while (reader.Read())
+                    {
+                        temp.Add(reader[0].ToString());
+                    }
                 }
 
                 list = new string[temp.Count];
@@ -290,7 +302,7 @@ namespace AlbeZo.WelteDor.Data
         }
         /// <summary>
         /// Reads at most one row per call and advances the reader. Null columns leave the property
-        /// at its default. Username is not read, so policies loaded here have no user set.
+        /// at its default.
         /// </summary>
         private BannedPolicy FillBannedPolicyObject(IDataReader reader)
         {
@@ -306,6 +318,11 @@ namespace AlbeZo.WelteDor.Data
                 if (!reader.IsDBNull(reader.GetOrdinal("Id")))
                 {
                     p.Id = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("Id")));
+                }
+
+                if (!reader.IsDBNull(reader.GetOrdinal("Username")))
+                {
+                    p.Username = reader.GetString(reader.GetOrdinal("Username"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("GameId")))

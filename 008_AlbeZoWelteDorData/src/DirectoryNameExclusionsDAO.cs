@@ -20,13 +20,14 @@ namespace AlbeZo.WelteDor.Data
 			ArrayList exclusions = new ArrayList();
 			Database database = DatabaseFactory.CreateDatabase();
 			DbCommand dbCommand = database.GetSqlStringCommand("SELECT [Name] FROM DirectoryNameExclusions");
-			IDataReader reader = database.ExecuteReader(dbCommand);
-
-			// The reader is read until exhausted; names are stored encrypted and decrypted on the
-			// way out.
-			while(reader.Read())
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
 			{
-				exclusions.Add(Encryption.Decrypt(reader[0].ToString()));
+				// The reader is read until exhausted; names are stored encrypted and decrypted on the
+				// way out.
+				while(reader.Read())
+				{
+					exclusions.Add(Encryption.Decrypt(reader[0].ToString()));
+				}
 			}
 
 			return exclusions;
@@ -37,13 +38,14 @@ namespace AlbeZo.WelteDor.Data
 			SortedList exclusions = new SortedList();
 			Database database = DatabaseFactory.CreateDatabase();
 			DbCommand dbCommand = database.GetSqlStringCommand("SELECT [Id], [Name] FROM DirectoryNameExclusions");
-			IDataReader reader = database.ExecuteReader(dbCommand);
-
-			while(reader.Read())
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
 			{
-				// Keys are the row Ids, so the list is ordered by Id and a repeated Id would
-				// throw.
-				exclusions.Add(reader[0], Encryption.Decrypt(reader[1].ToString()));
+				while(reader.Read())
+				{
+					// Keys are the row Ids, so the list is ordered by Id and a repeated Id would
+					// throw.
+					exclusions.Add(reader[0], Encryption.Decrypt(reader[1].ToString()));
+				}
 			}
 
 			return exclusions;

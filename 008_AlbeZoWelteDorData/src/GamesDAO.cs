@@ -12,8 +12,8 @@ namespace AlbeZo.WelteDor.Data
 {
     /// <summary>
     /// Data access for game records. Every call opens its own database through the default
-    /// Enterprise Library configuration and runs one stored procedure. Database errors are logged
-    /// and swallowed, so callers see false, null or the unchanged input rather than an exception.
+    /// Enterprise Library configuration and runs one stored procedure. Database errors are logged;
+    /// lookups then give false or null, while a failed save reaches the caller.
     /// </summary>
     public class GamesDAO
     {
@@ -212,7 +212,7 @@ namespace AlbeZo.WelteDor.Data
 
         /// <summary>
         /// Writes a new row and copies the generated key back into g.Id. On failure the error is
-        /// logged and g comes back with Id still null, so a later Save would try to insert again.
+        /// logged and rethrown.
         /// </summary>
         private Game Insert(Game g)
         {
@@ -224,8 +224,8 @@ namespace AlbeZo.WelteDor.Data
                 requestDB.AddInParameter(requestCMD, "@Publisher", DbType.String, g.Publisher);
                 requestDB.AddInParameter(requestCMD, "@Content", DbType.String, g.Content);
                 requestDB.AddInParameter(requestCMD, "@Rating", DbType.String, g.Rating);
-                // RatingType.Value throws when RatingType is null. That exception is caught below,
-                // so the row is silently not written.
+                // RatingType.Value throws when RatingType is null. That exception is logged below
+                // and rethrown, and the row is not written.
                 requestDB.AddInParameter(requestCMD, "@RatingType", DbType.Int32, g.RatingType.Value);
                 requestDB.AddInParameter(requestCMD, "@Platforms", DbType.String, g.Platforms);
                 requestDB.AddInParameter(requestCMD, "@FileName", DbType.String, g.FileName);
@@ -245,8 +245,8 @@ namespace AlbeZo.WelteDor.Data
                 // fills it with the new key.
                 requestDB.AddOutParameter(requestCMD, "@Id", DbType.Int32, 9);
                 requestDB.ExecuteNonQuery(requestCMD);
-                // The output value is unboxed as int?. A DBNull result would throw here and be
-                // logged, leaving Id unset.
+                // The output value is unboxed as int?. A DBNull result would throw here, be
+                // logged and rethrown.
                 g.Id = (int?)requestDB.GetParameterValue(requestCMD, "@Id");
             }
             catch (Exception ex)
@@ -255,13 +255,14 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return g;
         }
 
         /// <summary>
         /// Overwrites every column of the row with this Id, including DateAdded, so fields left
-        /// null on g are written as null. Errors are logged and g is returned unchanged either way.
+        /// null on g are written as null. Errors are logged and rethrown.
         /// </summary>
         private Game Update(Game g)
         {
@@ -295,6 +296,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return g;
         }

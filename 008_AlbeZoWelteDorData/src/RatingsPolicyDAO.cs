@@ -40,7 +40,7 @@ namespace AlbeZo.WelteDor.Data
         }
         private RatingsPolicy Insert(RatingsPolicy p)
         {
-            // Errors are logged and swallowed; on failure the returned policy still has no Id.
+            // Errors are logged and rethrown.
             try
             {
                 // Create a handle to the database.
@@ -56,7 +56,7 @@ namespace AlbeZo.WelteDor.Data
                 database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, p.UserName);
 
                 // Every Allow flag must be set before saving; a null one throws on Value, and the
-                // catch swallows it, so the row is not written.
+                // catch logs and rethrows it, so the row is not written.
                 database.AddInParameter(dbCommand, "@AllowEC", System.Data.DbType.Boolean, p.AllowEC.Value);
                 database.AddInParameter(dbCommand, "@AllowE", System.Data.DbType.Boolean, p.AllowE.Value);
                 database.AddInParameter(dbCommand, "@Allow10P", System.Data.DbType.Boolean, p.Allow10P.Value);
@@ -77,8 +77,7 @@ namespace AlbeZo.WelteDor.Data
 
                 // Use our database context to execute the command.
                 database.ExecuteNonQuery(dbCommand);
-                // The cast throws if the procedure returns no Id; that is caught, logged and
-                // leaves Id null.
+                // The cast throws if the procedure returns no Id; that is logged and rethrown.
                 p.Id = (int?)database.GetParameterValue(dbCommand, "@Id");
             }
             catch (Exception exception)
@@ -88,6 +87,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + exception.Message, exception);
                 }
+                throw;
             }
 
             return p;
@@ -95,7 +95,7 @@ namespace AlbeZo.WelteDor.Data
         }
         private RatingsPolicy Update(RatingsPolicy p)
         {
-            // Same swallow-and-return behaviour as Insert.
+            // Errors are logged and rethrown, as in Insert.
             try
             {
                 // Create a handle to the database.
@@ -132,6 +132,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + exception.Message, exception);
                 }
+                throw;
             }
 
             return p;
@@ -166,7 +167,7 @@ namespace AlbeZo.WelteDor.Data
             if (p == null || !p.Id.HasValue)
                 return;
 
-            // A failed delete is only logged; callers cannot tell that it did not happen.
+            // A failed delete is logged and rethrown.
             try
             {
                 // Create a handle to the database.
@@ -188,6 +189,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + exception.Message, exception);
                 }
+                throw;
             }
         }
         #endregion
@@ -202,7 +204,10 @@ namespace AlbeZo.WelteDor.Data
             System.Data.Common.DbCommand dbCommand = database.GetStoredProcCommand("RatingsPolicy_GetRatingPolicyByUsername");
             database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, username);
 
-            return FillRatingsPolicyObject(database.ExecuteReader(dbCommand));
+            using (System.Data.IDataReader reader = database.ExecuteReader(dbCommand))
+            {
+                return FillRatingsPolicyObject(reader);
+            }
 
         }
         #endregion
@@ -215,7 +220,10 @@ namespace AlbeZo.WelteDor.Data
             // The system-wide policy is stored as an ordinary policy under the username SYSTEM.
             database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, "SYSTEM");
 
-            return FillRatingsPolicyObject(database.ExecuteReader(dbCommand));
+            using (System.Data.IDataReader reader = database.ExecuteReader(dbCommand))
+            {
+                return FillRatingsPolicyObject(reader);
+            }
         }
         #endregion
         #region GetRatingsPolicyUsers
@@ -230,12 +238,13 @@ namespace AlbeZo.WelteDor.Data
                 Database database = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand dbCommand = database.GetStoredProcCommand("RatingsPolicy_GetRatingPolicyUsers");
                 ArrayList users = new ArrayList();
-                // The reader is never closed.
-                System.Data.IDataReader reader = database.ExecuteReader(dbCommand);
-                while(reader.Read())
+                using (System.Data.IDataReader reader = database.ExecuteReader(dbCommand))
                 {
-                    // Only the first column of each row is used.
-                    users.Add (reader[0].ToString());
+                    while(reader.Read())
+                    {
+                        // Only the first column of each row is used.
+                        users.Add (reader[0].ToString());
+                    }
                 }
 
                 toReturn = new string[users.Count];

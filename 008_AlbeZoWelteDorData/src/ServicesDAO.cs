@@ -15,7 +15,7 @@ namespace AlbeZo.WelteDor.Data
     public class ServicesDAO : DAOBase
     {
         /// <summary>
-        /// Unlike the other methods, this one logs the error and then rethrows it.
+        /// Logs the error and then rethrows it, as the writes do.
         /// </summary>
         public ArrayList GetServiceUrls()
         {
@@ -44,14 +44,14 @@ namespace AlbeZo.WelteDor.Data
         }
 
         /// <summary>
-        /// No error handling: an empty table makes ExecuteScalar return null, and the ToString call
-        /// then throws to the caller.
+        /// No error handling: database errors reach the caller. An empty table gives null.
         /// </summary>
         public string GetRandomServiceUrl()
         {
             Database requestDB = DatabaseFactory.CreateDatabase();
             DbCommand requestCMD = requestDB.GetStoredProcCommand("Services_GetRandomServiceUrl");
-            return Encryption.Decrypt(requestDB.ExecuteScalar(requestCMD).ToString());
+            object url = requestDB.ExecuteScalar(requestCMD);
+            return url == null ? null : Encryption.Decrypt(url.ToString());
         }
 
         /// <summary>
@@ -75,12 +75,13 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
         }
 
         public int? Insert(string url)
         {
-            // Starts at 0, so a failed insert returns 0 rather than null.
+            // A failed insert is logged and rethrown.
             int? result = 0;
             try
             {
@@ -97,6 +98,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return result;
         }

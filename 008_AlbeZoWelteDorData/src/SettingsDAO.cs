@@ -68,7 +68,10 @@ namespace AlbeZo.WelteDor.Data
                 database.AddInParameter(dbCommand, "@Id", System.Data.DbType.Int32, "1");
 
                 // Use our database context to execute the command.
-                system = FillSystemObject(database.ExecuteReader(dbCommand));
+                using (System.Data.IDataReader reader = database.ExecuteReader(dbCommand))
+                {
+                    system = FillSystemObject(reader);
+                }
 
                 
             }
@@ -94,8 +97,7 @@ namespace AlbeZo.WelteDor.Data
         /// </summary>
         private Setting Insert(Setting s)
         {
-            // Failures are logged and swallowed, so the caller gets back the same object with Id
-            // still unset rather than an exception.
+            // Failures are logged and rethrown to the caller.
             try
             {
                 // Create a handle to the database.
@@ -115,8 +117,8 @@ namespace AlbeZo.WelteDor.Data
                 database.AddInParameter(dbCommand, "@LPQ2Ans", System.Data.DbType.String, Common.Encryption.Encrypt(s.Lpq2Ans));
                 database.AddInParameter(dbCommand, "@AdminEmail", System.Data.DbType.String, Common.Encryption.Encrypt(s.AdminEmail));
                 database.AddInParameter(dbCommand, "@SmtpServer", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpServer));
-                // Value throws if SmtpRequireLogin is null, and the catch below swallows that, so
-                // the insert silently does not happen.
+                // Value throws if SmtpRequireLogin is null, and the catch below logs and rethrows
+                // that, so the insert does not happen.
                 database.AddInParameter(dbCommand, "@SmtpRequireLogin", System.Data.DbType.Boolean, s.SmtpRequireLogin.Value);
                 database.AddInParameter(dbCommand, "@SmtpLogin", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpLogin));
                 database.AddInParameter(dbCommand, "@SmtpPassword", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpPassword));
@@ -146,6 +148,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + exception.Message, exception);
                 }
+                throw;
             }
 
             return s;
@@ -157,8 +160,7 @@ namespace AlbeZo.WelteDor.Data
         /// </summary>
         private Setting Update(Setting s)
         {
-            // As with Insert, errors are logged and swallowed, and the unchanged object is
-            // returned.
+            // As with Insert, errors are logged and rethrown.
             try
             {
                 // Create a handle to the database.
@@ -187,8 +189,8 @@ namespace AlbeZo.WelteDor.Data
                 database.AddInParameter(dbCommand, "@LPQ2Ans", System.Data.DbType.String, Common.Encryption.Encrypt(s.Lpq2Ans));
                 database.AddInParameter(dbCommand, "@AdminEmail", System.Data.DbType.String, Common.Encryption.Encrypt(s.AdminEmail));
                 database.AddInParameter(dbCommand, "@SmtpServer", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpServer));
-                // Value throws on a null SmtpRequireLogin, and the exception is swallowed by the
-                // catch.
+                // Value throws on a null SmtpRequireLogin, and the catch logs and rethrows the
+                // exception.
                 database.AddInParameter(dbCommand, "@SmtpRequireLogin", System.Data.DbType.Boolean, s.SmtpRequireLogin.Value);
                 database.AddInParameter(dbCommand, "@SmtpLogin", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpLogin));
                 database.AddInParameter(dbCommand, "@SmtpPassword", System.Data.DbType.String, Common.Encryption.Encrypt(s.SmtpPassword));
@@ -213,6 +215,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + exception.Message, exception);
                 }
+                throw;
             }
 
             return s;
@@ -313,7 +316,7 @@ namespace AlbeZo.WelteDor.Data
 
             }
 
-            // The reader is not closed here.
+            // The caller closes the reader.
             return system;
         }
         #endregion

@@ -76,7 +76,10 @@ namespace AlbeZo.WelteDor.Data
 
             database.AddInParameter(dbCommand, "@Id", System.Data.DbType.Int32, id);
 
-            return FillUsagePolicyObject(database.ExecuteReader(dbCommand));
+            using (IDataReader reader = database.ExecuteReader(dbCommand))
+            {
+                return FillUsagePolicyObject(reader);
+            }
         }
 
         public UsagePolicy GetUsagePolicy(string userName)
@@ -89,7 +92,10 @@ namespace AlbeZo.WelteDor.Data
 
             database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, userName);
 
-            return FillUsagePolicyObject(database.ExecuteReader(dbCommand));
+            using (IDataReader reader = database.ExecuteReader(dbCommand))
+            {
+                return FillUsagePolicyObject(reader);
+            }
         }
 
 		/// <summary>
@@ -103,7 +109,10 @@ namespace AlbeZo.WelteDor.Data
 
 			database.AddInParameter(dbCommand, "@Username", System.Data.DbType.String, "SYSTEM");
 
-			return FillUsagePolicyObject(database.ExecuteReader(dbCommand));
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
+			{
+				return FillUsagePolicyObject(reader);
+			}
 		}
 
 		/// <summary>
@@ -119,13 +128,14 @@ namespace AlbeZo.WelteDor.Data
 				DbCommand dbCommand = database.GetStoredProcCommand("UsagePolicy_GetUsagePolicyUsers");
 
 				ArrayList list = new ArrayList();
-				IDataReader reader = database.ExecuteReader(dbCommand);
-
-				while (reader.Read())
+				using (IDataReader reader = database.ExecuteReader(dbCommand))
 				{
-					// Takes only the first column of each row, so the procedure must return the
-					// user name first.
-					list.Add(reader[0].ToString());
+					while (reader.Read())
+					{
+						// Takes only the first column of each row, so the procedure must return the
+						// user name first.
+						list.Add(reader[0].ToString());
+					}
 				}
 				users = new string[list.Count];
 				for (int i = 0; i < list.Count; i++)
@@ -144,8 +154,7 @@ namespace AlbeZo.WelteDor.Data
 		}
 
 		/// <summary>
-		/// A null name is ignored. Failures are logged but not raised, so callers cannot tell
-		/// whether anything was deleted.
+		/// A null name is ignored. Failures are logged and rethrown.
 		/// </summary>
 		public void Delete(string userName)
 		{
@@ -167,6 +176,7 @@ namespace AlbeZo.WelteDor.Data
 				{
 					log.Error("A database error occured, Message: " + ex.Message, ex);
 				}
+				throw;
 			}
 		}
 
@@ -185,8 +195,8 @@ namespace AlbeZo.WelteDor.Data
                 return null;
 
             UsagePolicy usagePolicy;
-            // Database errors in Insert and Update are logged and swallowed, so a returned policy
-            // does not prove the write happened.
+            // Database errors in Insert and Update are logged and rethrown, so a returned policy
+            // was written.
             if (!p.Id.HasValue)
                 usagePolicy = Insert(p);
             else
@@ -230,8 +240,8 @@ namespace AlbeZo.WelteDor.Data
                 database.ExecuteNonQuery(dbCommand);
 
                 // The stored procedure assigns the new key through the output parameter. The cast
-                // turns a returned DBNull into an exception, which the catch below logs, so p.Id
-                // stays unset and a later Save inserts again.
+                // turns a returned DBNull into an exception, which the catch below logs and
+                // rethrows.
                 p.Id = (int?)database.GetParameterValue(dbCommand, "@Id");
             }
             catch (Exception ex)
@@ -240,6 +250,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return p;
         }
@@ -283,6 +294,7 @@ namespace AlbeZo.WelteDor.Data
                 {
                     log.Error("A database error occured, Message: " + ex.Message, ex);
                 }
+                throw;
             }
             return p;
         }

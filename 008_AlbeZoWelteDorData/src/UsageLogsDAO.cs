@@ -107,7 +107,10 @@ namespace AlbeZo.WelteDor.Data
 																	FROM [UsageLogs]
 																	WHERE (Id = @Id)");
 			database.AddInParameter(dbCommand, "@Id", DbType.Int32, id);
-			return FillLog(database.ExecuteReader(dbCommand));
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
+			{
+				return FillLog(reader);
+			}
 		}
 
 		public LogsCollection Get()
@@ -118,19 +121,20 @@ namespace AlbeZo.WelteDor.Data
 			DbCommand dbCommand = database.GetSqlStringCommand(@"SELECT [Id], [Type], [ParentId], [UserName], 
 																		[Time], [TimeType], [Message], [Timestamp], [Hash]
 																	FROM [UsageLogs]");
-			IDataReader reader = database.ExecuteReader(dbCommand);
-
-			// An empty result still yields an empty collection; null is returned only when there
-			// is no reader.
-			if(reader != null)
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
 			{
-				logs = new LogsCollection();
-				Log log = FillLog(reader);
-				// FillLog returns null once the reader is exhausted, which ends the loop.
-				while(log != null)
+				// An empty result still yields an empty collection; null is returned only when there
+				// is no reader.
+				if(reader != null)
 				{
-					logs.Add(log);
-					log = FillLog(reader);
+					logs = new LogsCollection();
+					Log log = FillLog(reader);
+					// FillLog returns null once the reader is exhausted, which ends the loop.
+					while(log != null)
+					{
+						logs.Add(log);
+						log = FillLog(reader);
+					}
 				}
 			}
 			return logs;
@@ -163,8 +167,11 @@ namespace AlbeZo.WelteDor.Data
 			database.AddInParameter(dbCommand, "@GameId", DbType.Int32, gameId);
 			database.AddInParameter(dbCommand, "@UserName", DbType.String, userName);
 			database.AddInParameter(dbCommand, "@Day", DbType.DateTime, day);
-			Log log	= FillLog(database.ExecuteReader(dbCommand));
-			return log;
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
+			{
+				Log log	= FillLog(reader);
+				return log;
+			}
 		}
 
 		public LogsCollection GetUsageLogs(string userName)
@@ -183,16 +190,17 @@ namespace AlbeZo.WelteDor.Data
 																	 FROM [UsageLogs]
 																	 WHERE (UserName = @UserName)");
 			database.AddInParameter(dbCommand, "@UserName", DbType.String, userName);
-			IDataReader reader = database.ExecuteReader(dbCommand);
-
-			if(reader != null)
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
 			{
-				logs = new LogsCollection();
-				log = FillLog(reader);
-				while(log != null)
+				if(reader != null)
 				{
-					logs.Add(log);
+					logs = new LogsCollection();
 					log = FillLog(reader);
+					while(log != null)
+					{
+						logs.Add(log);
+						log = FillLog(reader);
+					}
 				}
 			}
 
@@ -218,16 +226,17 @@ namespace AlbeZo.WelteDor.Data
 																	WHERE (UserName = @UserName) AND (CONVERT(CHAR(8),[Timestamp],112) = CONVERT(CHAR(8),@Day,112))");
 			database.AddInParameter(dbCommand, "@UserName", DbType.String, userName);
 			database.AddInParameter(dbCommand, "@Day", DbType.DateTime, day);
-			IDataReader reader = database.ExecuteReader(dbCommand);
-
-			if(reader != null)
+			using (IDataReader reader = database.ExecuteReader(dbCommand))
 			{
-				logs = new LogsCollection();
-				log  = FillLog(reader);
-				while(log != null)
+				if(reader != null)
 				{
-					logs.Add(log);
-					log = FillLog(reader);
+					logs = new LogsCollection();
+					log  = FillLog(reader);
+					while(log != null)
+					{
+						logs.Add(log);
+						log = FillLog(reader);
+					}
 				}
 			}
 

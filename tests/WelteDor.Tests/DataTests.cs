@@ -69,11 +69,12 @@ namespace WelteDor.Tests
         }
 
         [Fact]
-        public void GameWithoutRatingTypeIsNotSaved()
+        public void GameWithoutRatingTypeIsNotSavedAndTheCallerIsTold()
         {
             Game game = NewGame(@"C:\Games\" + TestDatabase.Unique("G") + @"\x.exe");
             game.RatingType = null;
-            Assert.Null(new GamesDAO().Save(game).Id);
+            Assert.Throws<InvalidOperationException>(() => new GamesDAO().Save(game));
+            Assert.False(new GamesDAO().DoesGameExist(game.Path));
             Assert.Null(new GamesDAO().Save(null));
         }
     }
@@ -100,6 +101,9 @@ namespace WelteDor.Tests
             BannedPolicy forSystem = dao.Save(new BannedPolicy { Username = "SYSTEM", GameId = game.Id, DateBanned = DateTime.Now });
             Assert.True(dao.IsGameBanned(game.Id, null).Value);
             Assert.Equal(game.Id, dao.GetBannedPolicy(game.Id, "kid").GameId);
+            Assert.Equal("kid", dao.GetBannedPolicy(forKid.Id).Username);
+            forKid.Username = null;
+            Assert.ThrowsAny<Exception>(() => dao.Save(forKid));
             Assert.True(dao.DoesBannedPolicyExist(forSystem.Id));
             Assert.Equal(new[] { "SYSTEM", "kid" }, dao.GetUsersListForGame(game.Id));
             Assert.Contains(game.Name, dao.GetGamesList());
@@ -155,12 +159,20 @@ namespace WelteDor.Tests
         }
 
         [Fact]
-        public void PolicyWithAnUnsetFlagIsNotSaved()
+        public void PolicyWithAnUnsetFlagIsNotSavedAndTheCallerIsTold()
         {
+            RatingsPolicyDAO dao = new RatingsPolicyDAO();
             RatingsPolicy policy = Policy(TestDatabase.Unique("kid"), true);
             policy.AllowRP = null;
-            Assert.Null(new RatingsPolicyDAO().Save(policy).Id);
-            Assert.False(new RatingsPolicyDAO().DoesRatingPolicyExist(policy.UserName));
+            Assert.Throws<InvalidOperationException>(() => dao.Save(policy));
+            Assert.False(dao.DoesRatingPolicyExist(policy.UserName));
+
+            policy.AllowRP = false;
+            dao.Save(policy);
+            policy.AllowM = null;
+            Assert.Throws<InvalidOperationException>(() => dao.Save(policy));
+            Assert.True(dao.GetRatingPolicy(policy.UserName).AllowM.Value);
+            dao.Delete(policy);
         }
     }
 
@@ -183,6 +195,9 @@ namespace WelteDor.Tests
             Assert.Equal(180, byId.GetAllowedPlayingTime(DayOfWeek.Monday));
             Assert.Equal(30, dao.GetUsagePolicy(user).GetAllowedPlayingTime(DayOfWeek.Sunday));
             Assert.Null(byId.Tuesday);
+            byId.UserName = null;
+            Assert.ThrowsAny<Exception>(() => dao.Save(byId));
+            Assert.ThrowsAny<Exception>(() => dao.Save(new UsagePolicy()));
 
             dao.Delete(user);
             Assert.False(dao.DoesUsagePolicyExist(user).Value);
@@ -215,6 +230,7 @@ namespace WelteDor.Tests
             Assert.Contains(dao.GetRandomServiceUrl(), dao.GetServiceUrls().ToArray());
             dao.Delete(url);
             Assert.DoesNotContain(url, dao.GetServiceUrls().ToArray());
+            Assert.ThrowsAny<Exception>(() => dao.Insert(null));
         }
     }
 
@@ -324,6 +340,11 @@ namespace WelteDor.Tests
             Setting again = dao.Get();
             Assert.Equal("127.0.0.1", again.SmtpServer);
             Assert.True(Hash.VerifyHash("first", "SHA256", again.AdminPassword));
+
+            again.SmtpRequireLogin = null;
+            Assert.Throws<InvalidOperationException>(() => dao.Save(again));
+            Assert.Throws<InvalidOperationException>(() => dao.Save(new Setting()));
+            Assert.False(dao.Get().SmtpRequireLogin.Value);
         }
     }
 
