@@ -58,10 +58,9 @@ namespace AlbeZo.WelteDor.Engine
             Process[] processCollection = Process.GetProcesses();
             SortedList pNames = new SortedList();
 
-            // SortedList.Add throws ArgumentException on a duplicate key, so two processes sharing
-            // a name make this throw.
+            // Two processes sharing a name keep one entry, with the id of the later one.
             foreach (Process p in processCollection)
-                pNames.Add(p.ProcessName, p.Id);
+                pNames[p.ProcessName] = p.Id;
             
             return pNames;
         }
@@ -168,7 +167,8 @@ namespace AlbeZo.WelteDor.Engine
             // null.
             try
             {
-            return Process.GetProcessById(processId).Modules;
+            using (Process p = Process.GetProcessById(processId))
+                return p.Modules;
             }
             catch
             {
@@ -227,14 +227,16 @@ namespace AlbeZo.WelteDor.Engine
             {
                 if (ContainsDirectXModule(GetModulesForProcess((int)processIds[i])))
                 {
-                    // gp can be null here if the process exits between the module check and this
-                    // lookup, and gp.Name then throws.
+                    // gp is null if the process exits between the module check and this lookup,
+                    // and the process is then skipped.
                     GameProcess gp = GetProcessById(int.Parse(processIds[i].ToString()));
+                    if (gp == null)
+                        continue;
 
-                    bool tmpIsException = false;
+                    bool tmpIsException = true;
                     // The flag ends true only when no non-empty exception name equals the process
-                    // name, ignoring case; an empty exception list leaves it false, so nothing is
-                    // added.
+                    // name, ignoring case; an empty exception list leaves it true, so the process
+                    // is added.
                     foreach (object exception in exceptionNames)
                         if (exception != null && exception.ToString().Length > 0)
                             if (gp.Name.ToUpper() == exception.ToString().ToUpper())
@@ -323,9 +325,11 @@ namespace AlbeZo.WelteDor.Engine
                 if (ContainsOpenGLModule(GetModulesForProcess((int)processIds[i])))
                 {
                     GameProcess gp = GetProcessById(int.Parse(processIds[i].ToString()));
+                    if (gp == null)
+                        continue;
 
-                    bool tmpIsException = false;
-                    // With an empty exception list the flag stays false and no process is added.
+                    bool tmpIsException = true;
+                    // With an empty exception list the flag stays true and the process is added.
                     foreach (object exception in exceptionNames)
                         if (exception != null && exception.ToString().Length > 0)
                             if (gp.Name.ToUpper() == exception.ToString().ToUpper())

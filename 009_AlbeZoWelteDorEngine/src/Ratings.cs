@@ -31,11 +31,12 @@ namespace AlbeZo.WelteDor.Engine {
             Game game = null;
             RatingType? returnType = null;
 
-            // A game stored under its exact path wins over every other lookup and returns right
-            // away.
+            // A game stored under its exact path with a rating wins over every other lookup and
+            // returns right away; one without a rating goes to the advisor below.
             if(gamesData.DoesGameExist(gameProcess.FullPath)) {
                 game = gamesData.GetGame(gameProcess.FullPath);
-                return (RatingType)game.RatingType.Value;
+                if(game.RatingType.HasValue)
+                    return (RatingType)game.RatingType.Value;
             }
 
             if(game == null) {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -105,6 +106,14 @@ namespace WelteDor.Tests
         }
 
         [Fact]
+        public void EsrbSearchTakesTheTitleWithoutAFileAndAFileNameWithoutItsExtension()
+        {
+            ESRBManager esrb = new ESRBManager();
+            Assert.Equal(RatingType.Teen, esrb.GetESRBGameDetail("Castle Siege", null, null, null, null).GetRatingType());
+            Assert.Equal(RatingType.AdultsOnly, esrb.GetESRBGameDetail(null, null, "Velvet Casino.ex", null, null).GetRatingType());
+        }
+
+        [Fact]
         public void RatingsAnswerForAProcessFromTheStoreOrTheAdvisor()
         {
             Process game = Machine.StartFakeGame(@"C:\Games\Night Hunter\Hunter Rated.exe");
@@ -142,6 +151,19 @@ namespace WelteDor.Tests
                 Assert.Equal(Environment.UserName, ProcessHelper.Instance.GetOwnerForProcess(game.Id));
 
                 ExceptionsDAO exceptions = new ExceptionsDAO();
+                ArrayList names = exceptions.GetExceptionNames();
+                foreach (string name in names)
+                    exceptions.Delete(name);
+                try
+                {
+                    Assert.NotNull(ProcessHelper.Instance.GetDirectXProcesses().Find(p => p.Id == game.Id));
+                }
+                finally
+                {
+                    foreach (string name in names)
+                        exceptions.Insert(name);
+                }
+
                 exceptions.Insert(found.Name);
                 try
                 {
@@ -158,6 +180,22 @@ namespace WelteDor.Tests
             finally
             {
                 Machine.Stop(game);
+            }
+        }
+
+        [Fact]
+        public void ProcessesSharingANameAreListedOnce()
+        {
+            Process first = Process.Start("sleep", "30");
+            Process second = Process.Start("sleep", "30");
+            try
+            {
+                Assert.True(ProcessHelper.Instance.GetCurrentProcessesNames().ContainsKey("sleep"));
+            }
+            finally
+            {
+                Machine.Stop(first);
+                Machine.Stop(second);
             }
         }
 
@@ -209,6 +247,7 @@ namespace WelteDor.Tests
             Assert.Equal("Games", StringTools.GetDirectoryName(@"C:\Games\bin\x.exe", true));
             Assert.Equal("bin", StringTools.GetDirectoryName(@"C:\Games\bin\x.exe", false));
             Assert.Equal(@"C:\Games\Fooball", PathCleaner.Clean(@"C:\Games\bin\Fooball"));
+            Assert.Equal(@"C:\Games\binaries", PathCleaner.Clean(@"C:\Games\binaries\bin"));
             Assert.Throws<ArgumentNullException>(() => StringTools.GetFileName(""));
 
             DirectoryNameExclusionsDAO exclusions = new DirectoryNameExclusionsDAO();
@@ -216,6 +255,7 @@ namespace WelteDor.Tests
             try
             {
                 Assert.Equal(@"C:\Space Miner", PathCleaner.Clean(@"C:\Program Files\Space Miner"));
+                Assert.Equal(@"C:\Program Files (x86)\Space Miner", PathCleaner.Clean(@"C:\Program Files (x86)\Space Miner"));
             }
             finally
             {
@@ -243,6 +283,29 @@ namespace WelteDor.Tests
             Assert.Equal("Darkwater", detail.Publisher);
             Assert.Equal(RatingType.Mature, detail.GetRatingType());
             Assert.Equal("Windows PC", detail.Platforms);
+        }
+    }
+
+    public class WindowManagerTests
+    {
+        [Fact]
+        public void WindowsAreFoundByTheirOwnNameAndAnUnmanagedOneIsAdded()
+        {
+            using (System.Windows.Forms.Form first = new System.Windows.Forms.Form { Text = "Caption" })
+            using (System.Windows.Forms.Form second = new System.Windows.Forms.Form { Text = "Caption" })
+            using (System.Windows.Forms.Form third = new System.Windows.Forms.Form { Text = "Third" })
+            {
+                WindowManager.AddWindow("Name One", first, false);
+                first.Dispose();
+                WindowManager.AddWindow("Name One", second, false);
+                Assert.True(second.Visible);
+                Assert.False(WindowManager.DoesFormExist("Caption"));
+
+                WindowManager.BringToFront("Not Managed", third, false);
+                Assert.True(third.Visible);
+                WindowManager.RemoveWindow(second);
+                WindowManager.RemoveWindow(third);
+            }
         }
     }
 }

@@ -97,6 +97,8 @@ namespace WelteDor.Tests
                 FridayType = TimeType.Hours, SaturdayType = TimeType.Hours, SundayType = TimeType.Hours });
             UsageLogsDAO logs = new UsageLogsDAO();
             logs.Clear();
+            logs.Save(new Log { LogType = LogType.Usage, ParentId = StoredGame(@"C:\Games\Castle Siege\siege.exe").Id, UserName = m_owner,
+                Time = 30, TimeType = TimeType.Minutes, Timestamp = DateTime.Now });
             StringBuilder mail = new StringBuilder();
             Process server = Machine.StartMailServer(mail);
             UsageWatcher watcher = new UsageWatcher();
@@ -107,6 +109,7 @@ namespace WelteDor.Tests
                 Assert.False(Machine.WaitForExitDismissingWarnings(game, 4000));
                 LogsCollection day = logs.GetUsageLogsForDay(DateTime.Now, m_owner);
                 Assert.Single(day);
+                Assert.Equal(30, day[0].Time);
                 Assert.Equal(StoredGame(@"C:\Games\Castle Siege\siege.exe").Id, day[0].ParentId);
                 Assert.Equal(LogType.Usage, day[0].LogType);
 

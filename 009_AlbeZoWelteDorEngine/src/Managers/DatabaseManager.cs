@@ -42,9 +42,11 @@ namespace AlbeZo.WelteDor.Engine.Managers
 
                 s.ExecuteNonQuery();
             }
-            catch (SqlException)
+            catch (SqlException e)
             {
-                //Database already exists
+                //Database already exists (error 1801); any other failure reaches the caller
+                if (e.Number != 1801)
+                    throw;
             }
             finally
             {

@@ -177,8 +177,8 @@ namespace AlbeZo.WelteDor.Engine.Managers
             GameRatingDetail rating = null;
             Rating existingRating = null;
 
-            if (fileName.IndexOf(".") >= 0)
-                fileNameNoExt = fileName.Remove(fileName.IndexOf("."), 4);
+            if (fileName != null && fileName.LastIndexOf(".") >= 0)
+                fileNameNoExt = fileName.Remove(fileName.LastIndexOf("."));
             else
                 fileNameNoExt = fileName;
 

@@ -11,13 +11,15 @@ namespace AlbeZo.WelteDor.Engine.Managers
 		{
 			try
 			{
-				ServiceController sc = new ServiceController();
-				sc.ServiceName = "WelteDorSentinel";
+				using (ServiceController sc = new ServiceController())
+				{
+					sc.ServiceName = "WelteDorSentinel";
 
-				if (sc.Status == ServiceControllerStatus.Running)
-					return true;
+					if (sc.Status == ServiceControllerStatus.Running)
+						return true;
 
-				return false;
+					return false;
+				}
 			}
 			catch
 			{
@@ -32,9 +34,11 @@ namespace AlbeZo.WelteDor.Engine.Managers
 		{
 			try
 			{
-				ServiceController ctl = new ServiceController();
-				ctl.ServiceName = "WelteDorSentinel";
-				ctl.Start();
+				using (ServiceController ctl = new ServiceController())
+				{
+					ctl.ServiceName = "WelteDorSentinel";
+					ctl.Start();
+				}
 			}
 			catch
 			{

@@ -80,7 +80,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
             // stored one was disposed. Otherwise the stored window is raised and the new form is
             // left unshown and unmanaged.
             if (DoesFormExist(name))
-                BringToFront(form, hookToParent);
+                BringToFront(name, form, hookToParent);
             else
             {
                 if (hookToParent)
@@ -204,7 +204,7 @@ namespace AlbeZo.WelteDor.Engine.Managers
             if (name == null) throw new ArgumentNullException("name");
             if (form == null) throw new ArgumentNullException("form");
 
-            int foundIndex = 0;
+            int foundIndex = -1;
 
             //-> look for the form
             for (int i = 0; i < m_Windows.Count; i++)
@@ -216,8 +216,8 @@ namespace AlbeZo.WelteDor.Engine.Managers
                 }
             }
 
-            //-> if the form is disposed, then re-add the form as its new
-            if (m_Windows[foundIndex].Value.IsDisposed)
+            //-> if the form is not managed or is disposed, then add the form as its new
+            if (foundIndex < 0 || m_Windows[foundIndex].Value.IsDisposed)
             {
                 // The old entry must be removed first, so that AddWindow finds no match and takes
                 // the path that hooks the parent, stores the new form and shows it, instead of

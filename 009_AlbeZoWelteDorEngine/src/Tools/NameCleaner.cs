@@ -15,13 +15,13 @@ namespace AlbeZo.WelteDor.Engine.Tools
             string cleanedName = name;
 
             // Check if the name has copyright information
-            if (cleanedName.Contains("®"))
+            if (cleanedName.Contains("®") && cleanedName.IndexOf(char.Parse("®"), 1) >= 0)
                 cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("®"), 1));
 
-            if (cleanedName.Contains("©"))
+            if (cleanedName.Contains("©") && cleanedName.IndexOf(char.Parse("©"), 1) >= 0)
                 cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("©"), 1));
 
-            if (cleanedName.Contains("™"))
+            if (cleanedName.Contains("™") && cleanedName.IndexOf(char.Parse("™"), 1) >= 0)
                 cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("™"), 1));
 
             return cleanedName;

@@ -12,8 +12,8 @@ namespace AlbeZo.WelteDor.Engine.Tools
         private static DirectoryNameExclusionsDAO _DirectoryNameExclusionsDAO = new DirectoryNameExclusionsDAO();
 
         /// <summary>
-        /// Removes folders shorter than four characters, then every listed exclusion name;
-        /// "C:\Games\bin\Foo" becomes "C:\Games\Foo".
+        /// Removes folders shorter than four characters, then every listed exclusion name, each
+        /// only as a whole folder; "C:\Games\bin\Fooball" becomes "C:\Games\Fooball".
         /// </summary>
         public static string Clean(string path)
         {
@@ -25,17 +25,17 @@ namespace AlbeZo.WelteDor.Engine.Tools
 
             foreach (string folder in pathParts)
             {
-                if (folder.Length < 4 && cleanedPath.IndexOf("\\" + folder) >= 0)
-                    cleanedPath = cleanedPath.Remove(cleanedPath.IndexOf("\\" + folder), folder.Length + 1);
+                if (folder.Length < 4 && (cleanedPath + "\\").IndexOf("\\" + folder + "\\") >= 0)
+                    cleanedPath = cleanedPath.Remove((cleanedPath + "\\").IndexOf("\\" + folder + "\\"), folder.Length + 1);
             }
 
             foreach (string exception in _DirectoryNameExclusionsDAO.GetExclusionNames())
             {
                 string tmpException = "\\" + exception;
 
-                // Loops until no occurrence of the exclusion remains.
-                while (cleanedPath.Contains(tmpException))
-                    cleanedPath = cleanedPath.Remove(cleanedPath.IndexOf(tmpException), tmpException.Length);
+                // Loops until no occurrence of the exclusion as a whole folder remains.
+                while ((cleanedPath + "\\").Contains(tmpException + "\\"))
+                    cleanedPath = cleanedPath.Remove((cleanedPath + "\\").IndexOf(tmpException + "\\"), tmpException.Length);
             }
 
             return cleanedPath;

@@ -16,14 +16,17 @@ namespace AlbeZo.WelteDor.Engine.Tools
 			if (settings == null)
 				throw new ArgumentNullException("settings");
 
-            MailMessage msg = new MailMessage(message.From, message.To);
-            msg.Subject = message.Subject;
-            msg.Body = message.Body;
+            // Disposing the message also disposes its attachment, which closes the attached file.
+            using (MailMessage msg = new MailMessage(message.From, message.To))
+            {
+                msg.Subject = message.Subject;
+                msg.Body = message.Body;
 
-            msg.Attachments.Add(new Attachment(message.AttachmentPath));
+                msg.Attachments.Add(new Attachment(message.AttachmentPath));
 
-            SmtpClient smtp = new SmtpClient(settings.SmtpServer);
-            smtp.Send(msg);
+                SmtpClient smtp = new SmtpClient(settings.SmtpServer);
+                smtp.Send(msg);
+            }
         }
 
         #endregion

@@ -81,63 +81,74 @@ namespace AlbeZo.WelteDor.Engine.Watchers
                    if(gameProcesses != null && gameProcesses.Count > 0)
                        foreach (GameProcess gameProcess in gameProcesses)
                        {
-                           // MainModule is read for every process. An exception here or anywhere
-                           // else in the loop ends the worker through the catch below.
-                           Game game = gameManager.GetGame
-                               (gameProcess
-                               , gameProcess.FullPath
-                               , gameProcess.InternalName
-                               , gameProcess.ProductName
-                               , gameProcess.Company
-                               , gameProcess.Process.MainModule.FileName);
-
-                           // System policy is checked first, with a null user. The owner's own
-                           // policy is checked only when the system policy does not ban the game.
-                           if (game != null)
+                           try
                            {
-                               // game is known and detected
-                               if (bannedDAO.IsGameBanned(game.Id, null).Value)
-                               {
-                                   AlbeZo.WelteDor.Engine.Systems.Logging.Write
-                                       ("Killed a Banned Game (" + game.Name + ") using the SYSTEM policy, Id = " + game.Id
-                                        , "Banned"
-                                        , LogPriority.Medium
-                                        , LogType.BannedViolation
-                                        , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
+                               // MainModule is read for every process. An exception here or anywhere
+                               // else for this process is handled by the catch below, and the other
+                               // processes and later passes are still watched.
+                               Game game = gameManager.GetGame
+                                   (gameProcess
+                                   , gameProcess.FullPath
+                                   , gameProcess.InternalName
+                                   , gameProcess.ProductName
+                                   , gameProcess.Company
+                                   , gameProcess.Process.MainModule.FileName);
 
-                                   // The warning is shown before the kill, and the log entry is
-                                   // written before both.
-                                   Messaging.ShowBannedWarning();
-                                   ProcessHelper.Instance.KillProcess(gameProcess.Id);
+                               // System policy is checked first, with a null user. The owner's own
+                               // policy is checked only when the system policy does not ban the game.
+                               if (game != null)
+                               {
+                                   // game is known and detected
+                                   if (bannedDAO.IsGameBanned(game.Id, null).Value)
+                                   {
+                                       AlbeZo.WelteDor.Engine.Systems.Logging.Write
+                                           ("Killed a Banned Game (" + game.Name + ") using the SYSTEM policy, Id = " + game.Id
+                                            , "Banned"
+                                            , LogPriority.Medium
+                                            , LogType.BannedViolation
+                                            , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
+
+                                       // The warning is shown before the kill, and the log entry is
+                                       // written before both.
+                                       Messaging.ShowBannedWarning();
+                                       ProcessHelper.Instance.KillProcess(gameProcess.Id);
+                                   }
+                                   else if (bannedDAO.IsGameBanned(game.Id, ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id)).Value)
+                                   {
+                                       AlbeZo.WelteDor.Engine.Systems.Logging.Write
+                                           ("Killed a Banned Game (" + game.Name + ") using the users policy, Id = " + game.Id
+                                            , "Banned"
+                                            , LogPriority.Medium
+                                            , LogType.BannedViolation
+                                            , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
+
+                                       // Only a per-user ban e-mails the administrator. A system-wide
+                                       // ban is only logged and warned.
+                                       EmailManager.Instance.SendBannedViolationMessage
+                                            (gameProcess.UserName
+                                             , DateTime.Now
+                                             , game.Name);
+
+                                       Messaging.ShowBannedWarning();
+                                       ProcessHelper.Instance.KillProcess(gameProcess.Id);
+                                   }
                                }
-                               else if (bannedDAO.IsGameBanned(game.Id, ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id)).Value)
+                               else
                                {
-                                   AlbeZo.WelteDor.Engine.Systems.Logging.Write
-                                       ("Killed a Banned Game (" + game.Name + ") using the users policy, Id = " + game.Id
-                                        , "Banned"
-                                        , LogPriority.Medium
-                                        , LogType.BannedViolation
-                                        , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
-
-                                   // Only a per-user ban e-mails the administrator. A system-wide
-                                   // ban is only logged and warned.
-                                   EmailManager.Instance.SendBannedViolationMessage
-                                        (gameProcess.UserName
-                                         , DateTime.Now
-                                         , game.Name);
-
-                                   Messaging.ShowBannedWarning();
-                                   ProcessHelper.Instance.KillProcess(gameProcess.Id);
+                                   // unknown game
+                                   AlbeZo.WelteDor.Engine.Systems.Logging.Write("Game Unknown: " + gameProcess.Process.MainModule.FileName
+                                       , "Banned"
+                                       , LogPriority.Medium
+                                       , LogType.Banned
+                                       , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
                                }
                            }
-                           else
+                           catch (Exception exception)
                            {
-                               // unknown game
-                               AlbeZo.WelteDor.Engine.Systems.Logging.Write("Game Unknown: " + gameProcess.Process.MainModule.FileName
-                                   , "Banned"
-                                   , LogPriority.Medium
-                                   , LogType.Banned
-                                   , ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
+                               if (ExceptionPolicy.HandleException(exception, "Engine Policy"))
+                               {
+                                   throw;
+                               }
                            }
                        }
 

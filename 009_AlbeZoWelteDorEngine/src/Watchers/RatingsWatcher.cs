@@ -80,61 +80,69 @@ namespace AlbeZo.WelteDor.Engine.Watchers {
 					if(gameProcesses != null && gameProcesses.Count > 0) {
 						//loop through games and find any users that have a running game
 						foreach(GameProcess gameProcess in gameProcesses) {
-							RatingsPolicy policyForUser = policyDAO.GetRatingPolicy(ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
-                            Game game = gameManager.GetGame(gameProcess, gameProcess.FullPath, gameProcess.InternalName, gameProcess.ProductName, gameProcess.Company, gameProcess.Process.MainModule.FileName);
-							RatingsPolicy policy;
+							// An exception for one process is handled here, so the other processes and
+							// later passes are still watched.
+							try {
+								RatingsPolicy policyForUser = policyDAO.GetRatingPolicy(ProcessHelper.Instance.GetOwnerForProcess(gameProcess.Id));
+								Game game = gameManager.GetGame(gameProcess, gameProcess.FullPath, gameProcess.InternalName, gameProcess.ProductName, gameProcess.Company, gameProcess.Process.MainModule.FileName);
+								RatingsPolicy policy;
 
-							if(policyForUser == null)
-								policy = policyForSystem;
-							else
-								policy = policyForUser;
+								if(policyForUser == null)
+									policy = policyForSystem;
+								else
+									policy = policyForUser;
 
-							// Computed before the policy check, so a game without a rating fails
-							// here even when no policy applies.
-							RatingType detectedRatingType = (RatingType)game.RatingType.Value;
+								// A game without a rating counts as Unknown.
+								RatingType detectedRatingType = game.RatingType.HasValue ? (RatingType)game.RatingType.Value : RatingType.Unknown;
 
-							if(policy != null) {
-								// An Unknown rating closes the game whatever the policy allows.
-								if(detectedRatingType == RatingType.Unknown) {
-									// Each branch closes the process before the warning is shown.
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Unknown rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+								if(policy != null) {
+									// An Unknown rating closes the game whatever the policy allows.
+									if(detectedRatingType == RatingType.Unknown) {
+										// Each branch closes the process before the warning is shown.
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Unknown rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.AdultsOnly && !policy.AllowAO.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Adults Only rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.Mature && !policy.AllowM.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Mature rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.Teen && !policy.AllowT.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Teen rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.Everyone10Plus && !policy.Allow10P.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an 10+ rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.Everyone && !policy.AllowE.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Everyone rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.EarlyChildhood && !policy.AllowEC.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Early Childhood rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
+									else if(detectedRatingType == RatingType.RatingPending && !policy.AllowRP.Value) {
+										ProcessHelper.Instance.KillProcess(gameProcess.Id);
+										Messaging.ShowRatingsWarning();
+										Logging.Write("Stopping a game (" + game.Id + ") with an Rating Pending rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+									}
 								}
-								else if(detectedRatingType == RatingType.AdultsOnly && !policy.AllowAO.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Adults Only rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.Mature && !policy.AllowM.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Mature rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.Teen && !policy.AllowT.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Teen rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.Everyone10Plus && !policy.Allow10P.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an 10+ rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.Everyone && !policy.AllowE.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Everyone rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.EarlyChildhood && !policy.AllowEC.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Early Childhood rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
-								}
-								else if(detectedRatingType == RatingType.RatingPending && !policy.AllowRP.Value) {
-									ProcessHelper.Instance.KillProcess(gameProcess.Id);
-									Messaging.ShowRatingsWarning();
-									Logging.Write("Stopping a game (" + game.Id + ") with an Rating Pending rating.", "Ratings", LogPriority.Medium, LogType.RatingViolation, policy.UserName);
+							}
+							catch(Exception ex) {
+								if(ExceptionPolicy.HandleException(ex, "Engine Policy")) {
+									throw;
 								}
 							}
 						}
