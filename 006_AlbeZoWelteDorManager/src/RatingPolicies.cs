@@ -206,6 +206,7 @@ namespace AlbeZo.WelteDor.Manager
                             catch (Exception ee)
                             {
                                 MessageBox.Show("There there was an error trying to delete the rating policy, " + ee.Message, "Delete Ratings User Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                return;
                             }
 
                             // This must run before SelectedIndex is set to -1 below, because it
