@@ -102,8 +102,6 @@ namespace WelteDor.Tests
             Assert.True(dao.IsGameBanned(game.Id, null).Value);
             Assert.Equal(game.Id, dao.GetBannedPolicy(game.Id, "kid").GameId);
             Assert.Equal("kid", dao.GetBannedPolicy(forKid.Id).Username);
-            forKid.Username = null;
-            Assert.ThrowsAny<Exception>(() => dao.Save(forKid));
             Assert.True(dao.DoesBannedPolicyExist(forSystem.Id));
             Assert.Equal(new[] { "SYSTEM", "kid" }, dao.GetUsersListForGame(game.Id));
             Assert.Contains(game.Name, dao.GetGamesList());

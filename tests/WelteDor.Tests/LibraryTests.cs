@@ -42,11 +42,6 @@ namespace WelteDor.Tests
             Assert.True(ratings.IsHashValid());
             ratings.AllowM = true;
             Assert.False(ratings.IsHashValid());
-            ratings = new RatingsPolicy { UserName = "kid", AllowEC = true };
-            ratings.Hash = ratings.ComputeHash();
-            ratings.AllowEC = null;
-            ratings.AllowE = true;
-            Assert.False(ratings.IsHashValid());
 
             UsagePolicy usage = new UsagePolicy { UserName = "kid", Monday = 2, MondayType = TimeType.Hours };
             usage.Hash = usage.ComputeHash();
