@@ -60,10 +60,10 @@ namespace AlbeZo.WelteDor.Library.Objects
 			m_ratingType = (int)gameRating;
 
 			// Set this game as checked if the rating is known.
-			if (m_ratingType.HasValue && m_ratingType.Value != 7)
+			if (m_ratingType.HasValue && m_ratingType.Value != (int)Enumerations.RatingType.Unknown)
 			{
 				// HasValue is always true here because the cast just assigned it, so only the
-				// comparison with 7 decides. Otherwise WasChecked stays false and DateChecked
+				// comparison with Unknown decides. Otherwise WasChecked stays false and DateChecked
 				// stays null.
 				m_dateChecked = DateTime.Now;
 				m_wasChecked = true;
@@ -99,7 +99,7 @@ namespace AlbeZo.WelteDor.Library.Objects
 			m_ratingType = (int)gameRating;
 
 			// Set this game as checked if the rating is known.
-			if (m_ratingType.HasValue && m_ratingType.Value != 7)
+			if (m_ratingType.HasValue && m_ratingType.Value != (int)Enumerations.RatingType.Unknown)
 			{
 				m_dateChecked = DateTime.Now;
 				m_wasChecked = true;
