@@ -138,7 +138,7 @@ namespace AlbeZo.WelteDor.Data
             {
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("BannedPolicy_GetGamesList");
-                ArrayList temp = new ArrayList(); ;
+                ArrayList temp = new ArrayList();
                 using (IDataReader reader = db.ExecuteReader(cmd))
                 {
                     while (reader.Read())
@@ -276,7 +276,7 @@ namespace AlbeZo.WelteDor.Data
                 Database db = DatabaseFactory.CreateDatabase();
                 System.Data.Common.DbCommand cmd = db.GetStoredProcCommand("Banned_GetUsersForGame");
                 db.AddInParameter(cmd, "@GameId", DbType.Int32, gameId);
-                ArrayList temp = new ArrayList(); ;
+                ArrayList temp = new ArrayList();
                 using (IDataReader reader = db.ExecuteReader(cmd))
                 {
                     while (reader.Read())
@@ -317,7 +317,7 @@ namespace AlbeZo.WelteDor.Data
                 p = new BannedPolicy();
                 if (!reader.IsDBNull(reader.GetOrdinal("Id")))
                 {
-                    p.Id = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("Id")));
+                    p.Id = reader.GetInt32(reader.GetOrdinal("Id"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Username")))
@@ -327,12 +327,12 @@ namespace AlbeZo.WelteDor.Data
 
                 if (!reader.IsDBNull(reader.GetOrdinal("GameId")))
                 {
-                    p.GameId = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("GameId")));
+                    p.GameId = reader.GetInt32(reader.GetOrdinal("GameId"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("DateBanned")))
                 {
-                    p.DateBanned = Convert.ToDateTime(reader.GetDateTime(reader.GetOrdinal("DateBanned")));
+                    p.DateBanned = reader.GetDateTime(reader.GetOrdinal("DateBanned"));
                 }
             }
 

@@ -332,10 +332,10 @@ namespace AlbeZo.WelteDor.Data
             string[] result = null;
             try
             {
-                Database reader = DatabaseFactory.CreateDatabase();
-                DbCommand requestCMD = reader.GetStoredProcCommand("Games_GetGamesList");
+                Database requestDB = DatabaseFactory.CreateDatabase();
+                DbCommand requestCMD = requestDB.GetStoredProcCommand("Games_GetGamesList");
                 ArrayList list = new ArrayList();
-                using (IDataReader r = reader.ExecuteReader(requestCMD))
+                using (IDataReader r = requestDB.ExecuteReader(requestCMD))
                 {
                     while (r.Read())
                     {
