@@ -312,19 +312,19 @@ namespace WelteDor.Data
                 l = new Log();
                 if (!reader.IsDBNull(reader.GetOrdinal("Id")))
                 {
-                    l.Id = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("Id")));
+                    l.Id = reader.GetInt32(reader.GetOrdinal("Id"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Type")))
                 {
                     // The stored integer is cast without a range check, so values not defined in
                     // LogType pass through.
-                    l.LogType = (LogType)Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("Type")));
+                    l.LogType = (LogType)reader.GetInt32(reader.GetOrdinal("Type"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("ParentId")))
                 {
-                    l.ParentId = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("ParentId")));
+                    l.ParentId = reader.GetInt32(reader.GetOrdinal("ParentId"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Username")))
@@ -334,12 +334,12 @@ namespace WelteDor.Data
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Time")))
                 {
-                    l.Time = Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("Time")));
+                    l.Time = reader.GetInt32(reader.GetOrdinal("Time"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("TimeType")))
                 {
-                    l.TimeType = (TimeTypes)Convert.ToInt32(reader.GetInt32(reader.GetOrdinal("TimeType")));
+                    l.TimeType = (TimeTypes)reader.GetInt32(reader.GetOrdinal("TimeType"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Message")))
@@ -349,7 +349,7 @@ namespace WelteDor.Data
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Timestamp")))
                 {
-                    l.Timestamp = Convert.ToDateTime(reader.GetDateTime(reader.GetOrdinal("Timestamp")));
+                    l.Timestamp = reader.GetDateTime(reader.GetOrdinal("Timestamp"));
                 }
 
                 if (!reader.IsDBNull(reader.GetOrdinal("Hash")))
