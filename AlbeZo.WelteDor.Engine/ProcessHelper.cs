@@ -229,11 +229,11 @@ namespace AlbeZo.WelteDor.Engine
                 {
                     // gp is null if the process exits between the module check and this lookup,
                     // and the process is then skipped.
-                    GameProcess gp = GetProcessById(int.Parse(processIds[i].ToString()));
+                    GameProcess gp = GetProcessById((int)processIds[i]);
                     if (gp == null)
                         continue;
 
-                    bool tmpIsException = true;
+                    bool isPotentialGame = true;
                     // The flag ends true only when no non-empty exception name equals the process
                     // name, ignoring case; an empty exception list leaves it true, so the process
                     // is added.
@@ -241,15 +241,15 @@ namespace AlbeZo.WelteDor.Engine
                         if (exception != null && exception.ToString().Length > 0)
                             if (gp.Name.ToUpper() == exception.ToString().ToUpper())
                             {
-                                tmpIsException = false;
+                                isPotentialGame = false;
                                 break;
                             }
                             else
-                                tmpIsException = true;
+                                isPotentialGame = true;
                         else
-                            tmpIsException = true;
+                            isPotentialGame = true;
 
-                    if (tmpIsException)
+                    if (isPotentialGame)
                         potentialGameProcessCollection.Add(gp);
                 }
             }
@@ -283,17 +283,17 @@ namespace AlbeZo.WelteDor.Engine
                 for (int i = 0; i < processIds.Count; i++)
                 {
                     // Every running process is inspected, not only graphics-library users.
-                    GameProcess gp = GetProcessById(int.Parse(processIds[i].ToString()));
+                    GameProcess gp = GetProcessById((int)processIds[i]);
 
-                    bool tmpIsException = false;
+                    bool isPotentialGame = false;
                     // Make sure the game is not already in the collection...
                     if (gp != null)
                     {
                         // Make sure the item isn't already in the collection...
                         if (!gameCollection.IsProcessInList(gp))
-                            tmpIsException = true;
+                            isPotentialGame = true;
 
-                        if (tmpIsException)
+                        if (isPotentialGame)
                         {
                             potentialGameProcessCollection.Add(gp);
                         }
@@ -324,25 +324,25 @@ namespace AlbeZo.WelteDor.Engine
             {
                 if (ContainsOpenGLModule(GetModulesForProcess((int)processIds[i])))
                 {
-                    GameProcess gp = GetProcessById(int.Parse(processIds[i].ToString()));
+                    GameProcess gp = GetProcessById((int)processIds[i]);
                     if (gp == null)
                         continue;
 
-                    bool tmpIsException = true;
+                    bool isPotentialGame = true;
                     // With an empty exception list the flag stays true and the process is added.
                     foreach (object exception in exceptionNames)
                         if (exception != null && exception.ToString().Length > 0)
                             if (gp.Name.ToUpper() == exception.ToString().ToUpper())
                             {
-                                tmpIsException = false;
+                                isPotentialGame = false;
                                 break;
                             }
                             else
-                                tmpIsException = true;
+                                isPotentialGame = true;
                         else
-                            tmpIsException = true;
+                            isPotentialGame = true;
 
-                    if (tmpIsException)
+                    if (isPotentialGame)
                         potentialGameProcessCollection.Add(gp);
                 }
             }
@@ -410,7 +410,7 @@ namespace AlbeZo.WelteDor.Engine
                 {
                     string[] proOwner = new string[2];
                     // GetOwner fills the array in place; element 0 receives the user name.
-                    mo.InvokeMethod("GetOwner", (object[])proOwner);
+                    mo.InvokeMethod("GetOwner", proOwner);
 
                     ownerDomainName = (string)mo["Name"];
                     ownerUserName = proOwner[0];

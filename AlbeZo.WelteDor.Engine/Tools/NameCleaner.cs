@@ -15,14 +15,14 @@ namespace AlbeZo.WelteDor.Engine.Tools
             string cleanedName = name;
 
             // Check if the name has copyright information
-            if (cleanedName.Contains("®") && cleanedName.IndexOf(char.Parse("®"), 1) >= 0)
-                cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("®"), 1));
+            if (cleanedName.Contains("®") && cleanedName.IndexOf('®', 1) >= 0)
+                cleanedName = cleanedName.Remove(cleanedName.IndexOf('®', 1));
 
-            if (cleanedName.Contains("©") && cleanedName.IndexOf(char.Parse("©"), 1) >= 0)
-                cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("©"), 1));
+            if (cleanedName.Contains("©") && cleanedName.IndexOf('©', 1) >= 0)
+                cleanedName = cleanedName.Remove(cleanedName.IndexOf('©', 1));
 
-            if (cleanedName.Contains("™") && cleanedName.IndexOf(char.Parse("™"), 1) >= 0)
-                cleanedName = cleanedName.Remove(cleanedName.IndexOf(char.Parse("™"), 1));
+            if (cleanedName.Contains("™") && cleanedName.IndexOf('™', 1) >= 0)
+                cleanedName = cleanedName.Remove(cleanedName.IndexOf('™', 1));
 
             return cleanedName;
         }
@@ -35,7 +35,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
         {
             ArrayList parts = new ArrayList();
 
-            string[] nameParts = name.Split(char.Parse(" "));
+            string[] nameParts = name.Split(' ');
 
             int i = 0;
             if (nameParts != null && nameParts.Length > 0)
@@ -46,9 +46,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
                     // and" stays split.
                     if (i + 2 < nameParts.Length)
                     {
-                        string tmpString1 = nameParts[i + 1];
-
-                        if (tmpString1.ToLower().Trim() == "and")
+                        if (nameParts[i + 1].ToLower().Trim() == "and")
                         {
                             parts.Add(nameParts[i].Trim() + " " + nameParts[i + 1].Trim() + " " + nameParts[i + 2].Trim());
 

@@ -21,7 +21,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
                 throw new ArgumentNullException("path");
 
             string cleanedPath = path;
-            string[] pathParts = path.Split(char.Parse("\\"));
+            string[] pathParts = path.Split('\\');
 
             foreach (string folder in pathParts)
             {
@@ -48,7 +48,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
 
             // Throws ArgumentOutOfRangeException when the path has no backslash, since LastIndexOf
             // returns -1.
-            return fullPath.Substring(0, fullPath.LastIndexOf(char.Parse("\\")));
+            return fullPath.Substring(0, fullPath.LastIndexOf('\\'));
         }
     }
 }

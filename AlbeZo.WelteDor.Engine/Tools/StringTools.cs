@@ -15,7 +15,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
                 throw new ArgumentNullException("fullPath");
 
             // With no backslash LastIndexOf is -1, so the whole string comes back.
-            return fullPath.Substring(fullPath.LastIndexOf(char.Parse("\\")) + 1, fullPath.Length - (fullPath.LastIndexOf(char.Parse("\\")) + 1));
+            return fullPath.Substring(fullPath.LastIndexOf('\\') + 1, fullPath.Length - (fullPath.LastIndexOf('\\') + 1));
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
                 throw new ArgumentNullException("fullPath");
 
             // Throws ArgumentOutOfRangeException when the path has no backslash.
-            return fullPath.Substring(0, fullPath.LastIndexOf(char.Parse("\\")));
+            return fullPath.Substring(0, fullPath.LastIndexOf('\\'));
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
                 tmpPath = PathCleaner.StripFileName(fullPath);
 
             // When cleaning removes every backslash, the whole remaining string is returned.
-            return tmpPath.Substring(tmpPath.LastIndexOf(char.Parse("\\")) + 1, tmpPath.Length - (tmpPath.LastIndexOf(char.Parse("\\")) + 1));
+            return tmpPath.Substring(tmpPath.LastIndexOf('\\') + 1, tmpPath.Length - (tmpPath.LastIndexOf('\\') + 1));
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace AlbeZo.WelteDor.Engine.Tools
         /// </summary>
         /// <param name="minutes">A value representing some number of minutes.</param>
         /// <returns></returns>
-        public static int MintuesToMilliseconds(int minutes)
+        public static int MinutesToMilliseconds(int minutes)
         {
             // Overflows int above 35791 minutes, for example 35792 * 60000 exceeds int.MaxValue.
             if (minutes > 0)

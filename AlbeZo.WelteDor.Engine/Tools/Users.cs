@@ -11,7 +11,7 @@ namespace AlbeZo.WelteDor.Engine.Tools {
 		/// These entries are matched as case-insensitive substrings, so "SUPPORT_" excludes every
 		/// account whose name contains it.
 		/// </summary>
-		private static string[] InvalidUsers = "ASPNET,RemoteAssistance,HelpAssistant,SUPPORT_,Guest".Split(char.Parse(","));
+		private static string[] InvalidUsers = "ASPNET,RemoteAssistance,HelpAssistant,SUPPORT_,Guest".Split(',');
 
 		/// <summary>
 		/// Return a string collection of all usernames on the server/machine.
