@@ -52,7 +52,7 @@ namespace AlbeZo.WelteDor.Engine.Systems
 		{			
 			LogEntry logEntry = new LogEntry();
 
-			logEntry.Message = message.ToString();
+			logEntry.Message = message;
 			logEntry.Categories = categories;
 			logEntry.Priority = (int)priority;
 			logEntry.EventId = (int)eventId;
