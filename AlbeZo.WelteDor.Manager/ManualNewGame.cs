@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using AlbeZo.WelteDor.Library.Objects;
+using AlbeZo.WelteDor.Library.Enumerations;
 using AlbeZo.WelteDor.Engine.Tools;
 using AlbeZo.WelteDor.Engine.Managers;
 using AlbeZo.WelteDor.Data;
@@ -135,32 +136,32 @@ namespace AlbeZo.WelteDor.Manager
                             if (this.cboRating.SelectedItem.ToString() == "Early Childhood (EC)")
                             {
                                 game.Rating = "EC";
-                                game.RatingType = 0;
+                                game.RatingType = (int)RatingType.EarlyChildhood;
                             }
                             else if (this.cboRating.SelectedItem.ToString() == "Everyone (E)")
                             {
                                 game.Rating = "E";
-                                game.RatingType = 1;
+                                game.RatingType = (int)RatingType.Everyone;
                             }
                             else if (this.cboRating.SelectedItem.ToString() == "Everyone 10+ (E10+)")
                             {
                                 game.Rating = "10+";
-                                game.RatingType = 2;
+                                game.RatingType = (int)RatingType.Everyone10Plus;
                             }
                             else if (this.cboRating.SelectedItem.ToString() == "Teen (T)")
                             {
                                 game.Rating = "T";
-                                game.RatingType = 3;
+                                game.RatingType = (int)RatingType.Teen;
                             }
                             else if (this.cboRating.SelectedItem.ToString() == "Mature (M)")
                             {
                                 game.Rating = "M";
-                                game.RatingType = 4;
+                                game.RatingType = (int)RatingType.Mature;
                             }
                             else if (this.cboRating.SelectedItem.ToString() == "Adults Only (AO)")
                             {
                                 game.Rating = "AO";
-                                game.RatingType = 5;
+                                game.RatingType = (int)RatingType.AdultsOnly;
                             }
 
                             gDAO.Save(game);
@@ -214,32 +215,32 @@ namespace AlbeZo.WelteDor.Manager
                                 if (this.cboRating.SelectedItem.ToString() == "Early Childhood (EC)")
                                 {
                                     game.Rating = "EC";
-                                    game.RatingType = 0;
+                                    game.RatingType = (int)RatingType.EarlyChildhood;
                                 }
                                 else if (this.cboRating.SelectedItem.ToString() == "Everyone (E)")
                                 {
                                     game.Rating = "E";
-                                    game.RatingType = 1;
+                                    game.RatingType = (int)RatingType.Everyone;
                                 }
                                 else if (this.cboRating.SelectedItem.ToString() == "Everyone 10+ (E10+)")
                                 {
                                     game.Rating = "10+";
-                                    game.RatingType = 2;
+                                    game.RatingType = (int)RatingType.Everyone10Plus;
                                 }
                                 else if (this.cboRating.SelectedItem.ToString() == "Teen (T)")
                                 {
                                     game.Rating = "T";
-                                    game.RatingType = 3;
+                                    game.RatingType = (int)RatingType.Teen;
                                 }
                                 else if (this.cboRating.SelectedItem.ToString() == "Mature (M)")
                                 {
                                     game.Rating = "M";
-                                    game.RatingType = 4;
+                                    game.RatingType = (int)RatingType.Mature;
                                 }
                                 else if (this.cboRating.SelectedItem.ToString() == "Adults Only (AO)")
                                 {
                                     game.Rating = "AO";
-                                    game.RatingType = 5;
+                                    game.RatingType = (int)RatingType.AdultsOnly;
                                 }
 
                                 gDAO.Save(game);
@@ -291,32 +292,32 @@ namespace AlbeZo.WelteDor.Manager
                         if (this.cboRating.SelectedItem.ToString() == "Early Childhood (EC)")
                         {
                             game.Rating = "EC";
-                            game.RatingType = 0;
+                            game.RatingType = (int)RatingType.EarlyChildhood;
                         }
                         else if (this.cboRating.SelectedItem.ToString() == "Everyone (E)")
                         {
                             game.Rating = "E";
-                            game.RatingType = 1;
+                            game.RatingType = (int)RatingType.Everyone;
                         }
                         else if (this.cboRating.SelectedItem.ToString() == "Everyone 10+ (E10+)")
                         {
                             game.Rating = "10+";
-                            game.RatingType = 2;
+                            game.RatingType = (int)RatingType.Everyone10Plus;
                         }
                         else if (this.cboRating.SelectedItem.ToString() == "Teen (T)")
                         {
                             game.Rating = "T";
-                            game.RatingType = 3;
+                            game.RatingType = (int)RatingType.Teen;
                         }
                         else if (this.cboRating.SelectedItem.ToString() == "Mature (M)")
                         {
                             game.Rating = "M";
-                            game.RatingType = 4;
+                            game.RatingType = (int)RatingType.Mature;
                         }
                         else if (this.cboRating.SelectedItem.ToString() == "Adults Only (AO)")
                         {
                             game.Rating = "AO";
-                            game.RatingType = 5;
+                            game.RatingType = (int)RatingType.AdultsOnly;
                         }
 
                         gDAO.Save(game);

@@ -26,14 +26,14 @@ namespace AlbeZo.WelteDor.Manager
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.GroupBox groupBox3;
-        private System.Windows.Forms.PictureBox pciAllowUnknownRatingHelp;
-        private System.Windows.Forms.PictureBox pciAllowRatingPendingRatingHelp;
-        private System.Windows.Forms.PictureBox pciAllowAdultsOnlyRatingHelp;
+        private System.Windows.Forms.PictureBox picAllowUnknownRatingHelp;
+        private System.Windows.Forms.PictureBox picAllowRatingPendingRatingHelp;
+        private System.Windows.Forms.PictureBox picAllowAdultsOnlyRatingHelp;
         private System.Windows.Forms.PictureBox picAllowMatureRatingHelp;
         private System.Windows.Forms.PictureBox picAllowTeenRatingHelp;
         private System.Windows.Forms.PictureBox picAllowEveryone10PRatingHelp;
         private System.Windows.Forms.PictureBox picEveryoneRatingHelp;
-        private System.Windows.Forms.PictureBox pciAllowECHelp;
+        private System.Windows.Forms.PictureBox picAllowECHelp;
         private System.Windows.Forms.CheckBox chkAllowUnknown;
         private System.Windows.Forms.CheckBox chkAllowRatingPending;
         private System.Windows.Forms.CheckBox chkAllowAdultsOnly;
@@ -365,7 +365,7 @@ namespace AlbeZo.WelteDor.Manager
         /// </summary>
         /// <param name="sender">Form that fired the event</param>
         /// <param name="e">Generic event arguments.</param>
-        private void pciAllowECHelp_Click(object sender, EventArgs e)
+        private void picAllowECHelp_Click(object sender, EventArgs e)
         {
             // Each rating checkbox has a picture box beside it that shows its description when
             // clicked.
@@ -417,7 +417,7 @@ namespace AlbeZo.WelteDor.Manager
         /// </summary>
         /// <param name="sender">Form that fired the event</param>
         /// <param name="e">Generic event arguments.</param>
-        private void pciAllowAdultsOnlyRatingHelp_Click(object sender, EventArgs e)
+        private void picAllowAdultsOnlyRatingHelp_Click(object sender, EventArgs e)
         {
             MessageBox.Show(this, "Titles rated AO (Adults Only) have content that should only be played by persons 18 years and older. Titles in this category may include prolonged scenes of intense violence and/or graphic sexual content and nudity.");
         }
@@ -427,7 +427,7 @@ namespace AlbeZo.WelteDor.Manager
         /// </summary>
         /// <param name="sender">Form that fired the event</param>
         /// <param name="e">Generic event arguments.</param>
-        private void pciAllowRatingPendingRatingHelp_Click(object sender, EventArgs e)
+        private void picAllowRatingPendingRatingHelp_Click(object sender, EventArgs e)
         {
             MessageBox.Show(this, "Titles listed as RP (Rating Pending) have been submitted to the ESRB and are awaiting final rating. (This symbol appears only in advertising prior to a game's release.)");
         }
@@ -437,7 +437,7 @@ namespace AlbeZo.WelteDor.Manager
         /// </summary>
         /// <param name="sender">Form that fired the event</param>
         /// <param name="e">Generic event arguments.</param>
-        private void pciAllowUnknownRatingHelp_Click(object sender, EventArgs e)
+        private void picAllowUnknownRatingHelp_Click(object sender, EventArgs e)
         {
             // Unknown is an application-specific value, not an ESRB rating; it covers titles whose
             // rating could not be identified automatically.
@@ -505,14 +505,14 @@ namespace AlbeZo.WelteDor.Manager
             this.label2 = new System.Windows.Forms.Label();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.cboNewUserUsernames = new System.Windows.Forms.ComboBox();
-            this.pciAllowUnknownRatingHelp = new System.Windows.Forms.PictureBox();
-            this.pciAllowRatingPendingRatingHelp = new System.Windows.Forms.PictureBox();
-            this.pciAllowAdultsOnlyRatingHelp = new System.Windows.Forms.PictureBox();
+            this.picAllowUnknownRatingHelp = new System.Windows.Forms.PictureBox();
+            this.picAllowRatingPendingRatingHelp = new System.Windows.Forms.PictureBox();
+            this.picAllowAdultsOnlyRatingHelp = new System.Windows.Forms.PictureBox();
             this.picAllowMatureRatingHelp = new System.Windows.Forms.PictureBox();
             this.picAllowTeenRatingHelp = new System.Windows.Forms.PictureBox();
             this.picAllowEveryone10PRatingHelp = new System.Windows.Forms.PictureBox();
             this.picEveryoneRatingHelp = new System.Windows.Forms.PictureBox();
-            this.pciAllowECHelp = new System.Windows.Forms.PictureBox();
+            this.picAllowECHelp = new System.Windows.Forms.PictureBox();
             this.chkAllowUnknown = new System.Windows.Forms.CheckBox();
             this.chkAllowRatingPending = new System.Windows.Forms.CheckBox();
             this.chkAllowAdultsOnly = new System.Windows.Forms.CheckBox();
@@ -532,14 +532,14 @@ namespace AlbeZo.WelteDor.Manager
             this.m_bannerImage = new System.Windows.Forms.PictureBox();
             this.groupBox2.SuspendLayout();
             this.groupBox3.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowUnknownRatingHelp)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowRatingPendingRatingHelp)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowAdultsOnlyRatingHelp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowUnknownRatingHelp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowRatingPendingRatingHelp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowAdultsOnlyRatingHelp)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowMatureRatingHelp)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowTeenRatingHelp)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowEveryone10PRatingHelp)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picEveryoneRatingHelp)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowECHelp)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowECHelp)).BeginInit();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.m_bannerImage)).BeginInit();
             this.SuspendLayout();
@@ -565,14 +565,14 @@ namespace AlbeZo.WelteDor.Manager
             // groupBox3
             // 
             this.groupBox3.Controls.Add(this.cboNewUserUsernames);
-            this.groupBox3.Controls.Add(this.pciAllowUnknownRatingHelp);
-            this.groupBox3.Controls.Add(this.pciAllowRatingPendingRatingHelp);
-            this.groupBox3.Controls.Add(this.pciAllowAdultsOnlyRatingHelp);
+            this.groupBox3.Controls.Add(this.picAllowUnknownRatingHelp);
+            this.groupBox3.Controls.Add(this.picAllowRatingPendingRatingHelp);
+            this.groupBox3.Controls.Add(this.picAllowAdultsOnlyRatingHelp);
             this.groupBox3.Controls.Add(this.picAllowMatureRatingHelp);
             this.groupBox3.Controls.Add(this.picAllowTeenRatingHelp);
             this.groupBox3.Controls.Add(this.picAllowEveryone10PRatingHelp);
             this.groupBox3.Controls.Add(this.picEveryoneRatingHelp);
-            this.groupBox3.Controls.Add(this.pciAllowECHelp);
+            this.groupBox3.Controls.Add(this.picAllowECHelp);
             this.groupBox3.Controls.Add(this.chkAllowUnknown);
             this.groupBox3.Controls.Add(this.chkAllowRatingPending);
             this.groupBox3.Controls.Add(this.chkAllowAdultsOnly);
@@ -598,38 +598,38 @@ namespace AlbeZo.WelteDor.Manager
             this.cboNewUserUsernames.Size = new System.Drawing.Size(214, 21);
             this.cboNewUserUsernames.TabIndex = 20;
             // 
-            // pciAllowUnknownRatingHelp
+            // picAllowUnknownRatingHelp
             // 
-            this.pciAllowUnknownRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("pciAllowUnknownRatingHelp.Image")));
-            this.pciAllowUnknownRatingHelp.Location = new System.Drawing.Point(382, 117);
-            this.pciAllowUnknownRatingHelp.Name = "pciAllowUnknownRatingHelp";
-            this.pciAllowUnknownRatingHelp.Size = new System.Drawing.Size(22, 19);
-            this.pciAllowUnknownRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pciAllowUnknownRatingHelp.TabIndex = 19;
-            this.pciAllowUnknownRatingHelp.TabStop = false;
-            this.pciAllowUnknownRatingHelp.Click += new System.EventHandler(this.pciAllowUnknownRatingHelp_Click);
+            this.picAllowUnknownRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("picAllowUnknownRatingHelp.Image")));
+            this.picAllowUnknownRatingHelp.Location = new System.Drawing.Point(382, 117);
+            this.picAllowUnknownRatingHelp.Name = "picAllowUnknownRatingHelp";
+            this.picAllowUnknownRatingHelp.Size = new System.Drawing.Size(22, 19);
+            this.picAllowUnknownRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.picAllowUnknownRatingHelp.TabIndex = 19;
+            this.picAllowUnknownRatingHelp.TabStop = false;
+            this.picAllowUnknownRatingHelp.Click += new System.EventHandler(this.picAllowUnknownRatingHelp_Click);
             // 
-            // pciAllowRatingPendingRatingHelp
+            // picAllowRatingPendingRatingHelp
             // 
-            this.pciAllowRatingPendingRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("pciAllowRatingPendingRatingHelp.Image")));
-            this.pciAllowRatingPendingRatingHelp.Location = new System.Drawing.Point(382, 94);
-            this.pciAllowRatingPendingRatingHelp.Name = "pciAllowRatingPendingRatingHelp";
-            this.pciAllowRatingPendingRatingHelp.Size = new System.Drawing.Size(22, 19);
-            this.pciAllowRatingPendingRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pciAllowRatingPendingRatingHelp.TabIndex = 18;
-            this.pciAllowRatingPendingRatingHelp.TabStop = false;
-            this.pciAllowRatingPendingRatingHelp.Click += new System.EventHandler(this.pciAllowRatingPendingRatingHelp_Click);
+            this.picAllowRatingPendingRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("picAllowRatingPendingRatingHelp.Image")));
+            this.picAllowRatingPendingRatingHelp.Location = new System.Drawing.Point(382, 94);
+            this.picAllowRatingPendingRatingHelp.Name = "picAllowRatingPendingRatingHelp";
+            this.picAllowRatingPendingRatingHelp.Size = new System.Drawing.Size(22, 19);
+            this.picAllowRatingPendingRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.picAllowRatingPendingRatingHelp.TabIndex = 18;
+            this.picAllowRatingPendingRatingHelp.TabStop = false;
+            this.picAllowRatingPendingRatingHelp.Click += new System.EventHandler(this.picAllowRatingPendingRatingHelp_Click);
             // 
-            // pciAllowAdultsOnlyRatingHelp
+            // picAllowAdultsOnlyRatingHelp
             // 
-            this.pciAllowAdultsOnlyRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("pciAllowAdultsOnlyRatingHelp.Image")));
-            this.pciAllowAdultsOnlyRatingHelp.Location = new System.Drawing.Point(382, 71);
-            this.pciAllowAdultsOnlyRatingHelp.Name = "pciAllowAdultsOnlyRatingHelp";
-            this.pciAllowAdultsOnlyRatingHelp.Size = new System.Drawing.Size(22, 19);
-            this.pciAllowAdultsOnlyRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pciAllowAdultsOnlyRatingHelp.TabIndex = 17;
-            this.pciAllowAdultsOnlyRatingHelp.TabStop = false;
-            this.pciAllowAdultsOnlyRatingHelp.Click += new System.EventHandler(this.pciAllowAdultsOnlyRatingHelp_Click);
+            this.picAllowAdultsOnlyRatingHelp.Image = ((System.Drawing.Image)(resources.GetObject("picAllowAdultsOnlyRatingHelp.Image")));
+            this.picAllowAdultsOnlyRatingHelp.Location = new System.Drawing.Point(382, 71);
+            this.picAllowAdultsOnlyRatingHelp.Name = "picAllowAdultsOnlyRatingHelp";
+            this.picAllowAdultsOnlyRatingHelp.Size = new System.Drawing.Size(22, 19);
+            this.picAllowAdultsOnlyRatingHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.picAllowAdultsOnlyRatingHelp.TabIndex = 17;
+            this.picAllowAdultsOnlyRatingHelp.TabStop = false;
+            this.picAllowAdultsOnlyRatingHelp.Click += new System.EventHandler(this.picAllowAdultsOnlyRatingHelp_Click);
             // 
             // picAllowMatureRatingHelp
             // 
@@ -675,16 +675,16 @@ namespace AlbeZo.WelteDor.Manager
             this.picEveryoneRatingHelp.TabStop = false;
             this.picEveryoneRatingHelp.Click += new System.EventHandler(this.picEveryoneRatingHelp_Click);
             // 
-            // pciAllowECHelp
+            // picAllowECHelp
             // 
-            this.pciAllowECHelp.Image = ((System.Drawing.Image)(resources.GetObject("pciAllowECHelp.Image")));
-            this.pciAllowECHelp.Location = new System.Drawing.Point(176, 48);
-            this.pciAllowECHelp.Name = "pciAllowECHelp";
-            this.pciAllowECHelp.Size = new System.Drawing.Size(22, 19);
-            this.pciAllowECHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pciAllowECHelp.TabIndex = 12;
-            this.pciAllowECHelp.TabStop = false;
-            this.pciAllowECHelp.Click += new System.EventHandler(this.pciAllowECHelp_Click);
+            this.picAllowECHelp.Image = ((System.Drawing.Image)(resources.GetObject("picAllowECHelp.Image")));
+            this.picAllowECHelp.Location = new System.Drawing.Point(176, 48);
+            this.picAllowECHelp.Name = "picAllowECHelp";
+            this.picAllowECHelp.Size = new System.Drawing.Size(22, 19);
+            this.picAllowECHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.picAllowECHelp.TabIndex = 12;
+            this.picAllowECHelp.TabStop = false;
+            this.picAllowECHelp.Click += new System.EventHandler(this.picAllowECHelp_Click);
             // 
             // chkAllowUnknown
             // 
@@ -874,14 +874,14 @@ namespace AlbeZo.WelteDor.Manager
             this.groupBox2.ResumeLayout(false);
             this.groupBox3.ResumeLayout(false);
             this.groupBox3.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowUnknownRatingHelp)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowRatingPendingRatingHelp)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowAdultsOnlyRatingHelp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowUnknownRatingHelp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowRatingPendingRatingHelp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowAdultsOnlyRatingHelp)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowMatureRatingHelp)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowTeenRatingHelp)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picAllowEveryone10PRatingHelp)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picEveryoneRatingHelp)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pciAllowECHelp)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picAllowECHelp)).EndInit();
             this.groupBox1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.m_bannerImage)).EndInit();
             this.ResumeLayout(false);
