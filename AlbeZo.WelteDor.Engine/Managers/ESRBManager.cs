@@ -214,12 +214,12 @@ namespace AlbeZo.WelteDor.Engine.Managers
 
                 if (rating == null)
                 {
-                    string[] packs = NameCleaner.GetNameParts(title);
+                    string[] nameParts = NameCleaner.GetNameParts(title);
 
-                    foreach (string pack in packs)
+                    foreach (string namePart in nameParts)
                     {
-                        name = pack;
-                        url = "http://www.esrb.org/ratings/search.jsp?" + "title=" + HttpUtility.UrlEncode(pack);
+                        name = namePart;
+                        url = "http://www.esrb.org/ratings/search.jsp?" + "title=" + HttpUtility.UrlEncode(namePart);
                         rating = GetGameRating(url);
 
                         if (rating != null)
@@ -236,12 +236,12 @@ namespace AlbeZo.WelteDor.Engine.Managers
 
                 if (rating == null)
                 {
-                    string[] packs = NameCleaner.GetNameParts(directoryName);
+                    string[] nameParts = NameCleaner.GetNameParts(directoryName);
 
-                    foreach (string pack in packs)
+                    foreach (string namePart in nameParts)
                     {
-                        name = pack;
-                        url = "http://www.esrb.org/ratings/search.jsp?" + "title=" + HttpUtility.UrlEncode(pack);
+                        name = namePart;
+                        url = "http://www.esrb.org/ratings/search.jsp?" + "title=" + HttpUtility.UrlEncode(namePart);
                         rating = GetGameRating(url);
 
                         if (rating != null)

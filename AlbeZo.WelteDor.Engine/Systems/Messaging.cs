@@ -60,10 +60,9 @@ namespace AlbeZo.WelteDor.Engine.Systems
             if (vLines == null)
                 return string.Empty;
 
-            string n = NewParagraph;
             StringBuilder sb = new StringBuilder();
 
-            bool first = false;
+            bool lineWritten = false;
 
             foreach(object o in vLines)
             {
@@ -89,10 +88,10 @@ namespace AlbeZo.WelteDor.Engine.Systems
 
                 if (line != null && line.Length > 0)
                 {
-                    if (first)
-                        sb.Append(n);
+                    if (lineWritten)
+                        sb.Append(NewParagraph);
                     else
-                        first = true;
+                        lineWritten = true;
 
                     sb.Append(line);
                 }
@@ -134,11 +133,11 @@ namespace AlbeZo.WelteDor.Engine.Systems
 
         public static void ShowInfo(params object[] lines)
         {
-            string a = ObjectsToMessage(lines);
+            string message = ObjectsToMessage(lines);
 
             m_CurrentMessageCount++;
 
-            MessageBox.Show(a, "WelteDor", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+            MessageBox.Show(message, "WelteDor", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 
             m_CurrentMessageCount--;
         }
@@ -149,11 +148,11 @@ namespace AlbeZo.WelteDor.Engine.Systems
 
         public static void ShowWarning(params object[] lines)
         {
-            string a = ObjectsToMessage(lines);
+            string message = ObjectsToMessage(lines);
 
             m_CurrentMessageCount++;
 
-            MessageBox.Show(a, "WelteDor", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+            MessageBox.Show(message, "WelteDor", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
 
             m_CurrentMessageCount--;
         }
@@ -165,7 +164,7 @@ namespace AlbeZo.WelteDor.Engine.Systems
         /// <param name="lines"></param>		
         public static void ShowFatal(params object[] lines)
         {
-            string a = "A fatal error has occured!" + NewParagraph + ObjectsToMessage(lines);
+            string message = "A fatal error has occured!" + NewParagraph + ObjectsToMessage(lines);
             
             try
             {
@@ -178,7 +177,7 @@ namespace AlbeZo.WelteDor.Engine.Systems
 
             m_CurrentMessageCount++;
 
-            MessageBox.Show(a, "WelteDor - A fatal error has occured!", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+            MessageBox.Show(message, "WelteDor - A fatal error has occured!", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
             m_CurrentMessageCount--;
         }
